@@ -17,7 +17,12 @@ public class DraBonManager : Singleton<DraBonManager> {
 	/// </summary>
 	private static int TWEEN_TIME = 1;
 
+	/// <summary>
+	/// Loads "dbres/&lt;dataName&gt;.assetbundle" through LoadMons, which always loads for non-UGUI use;
+	/// isUgui is not passed on.
+	/// </summary>
 	public void LoadData(string dataName, bool isUgui = false) {
+		LoadMons(dataName);
 	}
 
 	public void LoadEffectData(string dataName, bool isUgui = false) {
@@ -168,7 +173,7 @@ public class DraBonManager : Singleton<DraBonManager> {
 		Debug.Log(pos);
 		Debug.Log(uac.gameObject.transform.localPosition);
 
-		ParticleSystem pSystem = Resources.Load<ParticleSystem>("p/Prefabs/" + "s6");//创建一个特效
+		ParticleSystem pSystem = Resources.Load<ParticleSystem>("p/Prefabs/" + particlePath);//创建一个特效
 		GameObject particle_system_hit = GameObject.Instantiate(pSystem.gameObject) as GameObject;//实例化特效
 		particle_system_hit.layer = 3;
 		particle_system_hit.transform.position = uac.gameObject.transform.localPosition + transform.localPosition;//设置发射坐标

@@ -403,9 +403,10 @@ namespace LuaFramework
                 return;
             }
             // Releases any function already stored under this name so the Add below does not throw
-            // on a repeat call. Only the stored reference is released; listeners already on
-            // onClick stay.
+            // on a repeat call, and drops the listeners already on onClick, so the new function
+            // replaces the old one.
             RemoveClick(go);
+            go.GetComponent<Button>().onClick.RemoveAllListeners();
             LuaCallBack.Add(go.name, luafunc);
             go.GetComponent<Button>().onClick.AddListener(() => {
                 // The volume is scaled by 10, so the default 1000 becomes 10000.

@@ -90,9 +90,7 @@ namespace LuaFramework
         /**
          *获取IPV6接口 
          */ 
-        public string GetIPV6ForPlatform(string _iPort,string _iHost) {
-            // Port comes first in this method's signature but second in GetByIPv6. Callers must
-            // pass (port, host).
+        public string GetIPV6ForPlatform(string _iHost,string _iPort) {
             return _sdk.GetByIPv6(_iHost, _iPort);
         }
 

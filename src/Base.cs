@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Base : MonoBehaviour {
+}
+
+public class Manager : Base {
+}

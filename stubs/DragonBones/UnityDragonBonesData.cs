@@ -1,0 +1,39 @@
+// Stands in for DragonBones' data asset (DragonBones.UnityDragonBonesData). Its ".asset" file is a
+// JSON document filled into the public fields below:
+// {"armatures": [{"name": "hero",
+//                 "slots": [{"name": "weapon", "x": 1, "y": 2, "displays": ["sword", "axe"]}],
+//                 "animations": [{"name": "idle", "duration": 0.5}]}]}
+// A slot's x and y (default 0) place it in its armature; a duration is the length in seconds of one play.
+using System;
+using UnityEngine;
+
+namespace DragonBones
+{
+    public class UnityDragonBonesData : ScriptableObject
+    {
+        public ArmatureEntry[] armatures;
+
+        [Serializable]
+        public class ArmatureEntry
+        {
+            public string name;
+            public SlotEntry[] slots;
+            public AnimationEntry[] animations;
+        }
+
+        [Serializable]
+        public class SlotEntry
+        {
+            public string name;
+            public float x, y;
+            public string[] displays;
+        }
+
+        [Serializable]
+        public class AnimationEntry
+        {
+            public string name;
+            public float duration;
+        }
+    }
+}

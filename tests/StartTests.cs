@@ -1,0 +1,52 @@
+using System.Linq;
+using LuaFramework;
+using UnityEngine;
+using Xunit;
+
+public class StartTests
+{
+    [Fact]
+    public void StartAddsManagersInOrderRunsMainLuaAndOnlyOnce()
+    {
+        LuaManager lua = TestProgram.Start();
+        Assert.NotNull(lua);
+        Assert.True(GameManager.initialize);
+        Assert.Contains("Main.lua: game started", TestProgram.StartLog);
+        GameObject gm = GameObject.Find(ManagerName.Game);
+        string[] expected = { "Main", "AppView", "TimerManager", "CoroutineManager", "GameNetManager", "SDKManager",
+            "LuaManager", "SoundManager", "ThreadManager", "ObjectPoolManager", "GameManager" };
+        Assert.Equal(expected, gm.GetComponents<Component>().Where(c => !(c is Transform)).Select(c => c.GetType().Name));
+        Assert.Same(gm.GetComponent<SDKManager>(), AppFacade.Instance.GetManager<SDKManager>(ManagerName.Sdk));
+        Assert.Same(gm.GetComponent<GameManager>(), AppFacade.Instance.GetManager<GameManager>(ManagerName.Game));
+
+        AppFacade.Instance.StartUp();
+        Assert.Equal(expected.Length, gm.GetComponents<Component>().Count(c => !(c is Transform)));
+    }
+
+    [Fact]
+    public void MissingLuaSourcesLogAnErrorAndCreateNothing()
+    {
+        TestProgram.Start();
+        string dataPath = Application.dataPath;
+        AppFacade started = TestProgram.SwapFacade(null);
+        string error = null;
+        Application.LogCallback onLog = (text, stack, type) => { if (type == LogType.Error) error = text; };
+        Application.logMessageReceived += onLog;
+        try
+        {
+            Application.dataPath = TestProgram.Persistent;
+            GameObject other = new GameObject("Other");
+            other.AddComponent<Main>();
+            EngineLoop.RunFrame();
+            Assert.Contains("Main.lua", error);
+            Assert.Single(other.GetComponents<MonoBehaviour>());
+            Object.Destroy(other);
+        }
+        finally
+        {
+            Application.logMessageReceived -= onLog;
+            Application.dataPath = dataPath;
+            TestProgram.SwapFacade(started);
+        }
+    }
+}
