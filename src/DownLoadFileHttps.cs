@@ -21,6 +21,7 @@ public class DownLoadFileHttps {
     private bool _isLoadNextAuto;
     private string _fullUrl;
     private WWW _wwwObject = null;
+    private readonly string _timerKey = "HttPTimer" + System.Guid.NewGuid();
 
     public DownLoadFileHttps(string _url,  string _fileName,LoadHttpsOverCallback callBack_, float timeOut_ = 0, bool isLoadNextAuto_ = true) {
         this._url = _url;
@@ -43,16 +44,14 @@ public class DownLoadFileHttps {
             }
         }
 
-        // The timer uses a fixed name, and removeFrame clears it by that name, so instances
-        // running at the same time share one key.
-        TimerManager.ins.AddTimer(this, "HttPTimer", 180, onTimeOutLoadHandler);
+        TimerManager.ins.AddTimer(this, _timerKey, 180, onTimeOutLoadHandler);
         _fullUrl = _url + _fileName;
 
         CoroutineManager.ins.StartLoader(beginLoad(_fullUrl));
     }
 
     private void removeFrame() {
-        TimerManager.ins.RemoveTimer("HttPTimer");
+        TimerManager.ins.RemoveTimer(_timerKey);
     }
 
     //超时 链接不上 加载下一个地址

@@ -42,6 +42,8 @@ public class SManager : Singleton<SManager>
 
     public void SwitchSceneAsync(string name)
     {
+        asopen = SceneManager.LoadSceneAsync(name);
+        asopen.allowSceneActivation = false;
     }
     /// <summary>
     /// 自动加载场景

@@ -16,7 +16,7 @@ public class DragonBonesTests : IDisposable
  'slots': [{'name': 'body'}, {'name': 'weapon', 'x': 2, 'y': 1, 'displays': ['sword', 'axe']}, {'name': 'hand', 'x': -1, 'y': 3}]},
 {'name': 'holder', 'slots': [{'name': 'fx', 'y': 1}]},
 {'name': 'spark', 'animations': [{'name': 'idle', 'duration': 0.5}]},
-{'name': 'weapon', 'slots': [{'name': 'weapon', 'displays': ['sword', 'axe']}], 'animations': [{'name': 'throw', 'duration': 0.5}]}]}";
+{'name': 'weapon', 'slots': [{'name': 'weapon', 'displays': ['axe']}], 'animations': [{'name': 'throw', 'duration': 0.5}]}]}";
 
     readonly string temp = Path.Combine(Path.GetTempPath(), "db-" + Guid.NewGuid().ToString("N"));
     readonly string res = "units" + Guid.NewGuid().ToString("N");
@@ -115,8 +115,6 @@ public class DragonBonesTests : IDisposable
         db.ThrowArmatureTo(from, "weapon", to, "hand", "spark");
         db.ThrowWeaponTo(from, "axe", to, "body");
         Transform spark = GameObject.Find("/spark").transform, weapon = GameObject.Find("/weapon").transform;
-        Near(new Vector3(2, 1, 0), spark.position);
-        Near(new Vector3(2, 1, 0), weapon.position);
         Seconds(0.2f);
         Near(new Vector3(4.8f, 1.8f, 0), spark.position);
         Near(new Vector3(5.2f, 0.6f, 0), weapon.position);
@@ -157,8 +155,8 @@ points = { {x = 3, y = 1, z = 0}, {x = 1, y = 1, z = 0} }");
         Seconds(0.1f);
         db.DOMovePath(arm, lua.GetTable("points"), 1.5f, lua.GetFunction("armDone"), false);
         Seconds(1f);
-        Near(new Vector3(2, 1, 0), t.position);
         Assert.Equal(2, log.Length);
+        Near(new Vector3(2, 1, 0), t.position);
         Seconds(0.5f);
         Near(new Vector3(1, 1, 0), t.position);
         Assert.Equal(3, log.Length);

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.IO.Compression;
+using System.Text;
 using LuaFramework;
 using LuaInterface;
 using UnityEngine;
@@ -72,6 +74,41 @@ end";
             Object.DestroyImmediate(go);
             File.Delete(path);
         }
+    }
+
+    [Fact]
+    public void LuaFilesComeFromTheAddedBundlesBeforeTheSourceFolder()
+    {
+        TestProgram.Start();
+        LuaFileUtils started = LuaFileUtils.Instance;
+        string bundle = Util.DataPath + "lua/lua_bindingtest" + AppConst.ExtName;
+        Directory.CreateDirectory(Path.GetDirectoryName(bundle));
+        using (ZipArchive zip = ZipFile.Open(bundle, ZipArchiveMode.Create))
+        {
+            foreach (string entry in new[] { "Main.lua.bytes", "bindingtest/define.lua.bytes" })
+                using (StreamWriter w = new StreamWriter(zip.CreateEntry(entry).Open())) w.Write("-- " + entry);
+        }
+        try
+        {
+            LuaLoader loader = new LuaLoader();
+            loader.beZip = true;
+            loader.AddSearchPath(AppConst.FrameworkRoot + "/Lua");
+            Assert.Contains("Main()", Encoding.UTF8.GetString(loader.ReadFile("Main.lua")));
+            loader.AddBundle("lua/lua_bindingtest" + AppConst.ExtName);
+            Assert.Equal("-- Main.lua.bytes", Encoding.UTF8.GetString(loader.ReadFile("Main.lua")));
+            Assert.Equal("-- bindingtest/define.lua.bytes", Encoding.UTF8.GetString(loader.ReadFile("bindingtest.define")));
+            Assert.Null(loader.ReadFile("bindingtest.missing"));
+        }
+        finally
+        {
+            File.Delete(bundle);
+            Restore.Instance(started);
+        }
+    }
+
+    class Restore : LuaFileUtils
+    {
+        public static void Instance(LuaFileUtils utils) { instance = utils; }
     }
 
     [Fact]

@@ -20,7 +20,6 @@ public partial class TextAsset : Object
 public partial class ScriptableObject : Object
 {
     public static ScriptableObject CreateInstance(Type type) => (ScriptableObject)Activator.CreateInstance(type, true);
-    public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
 }
 
 public partial class Font : Object
@@ -69,7 +68,6 @@ public partial class AssetBundle : Object
         }
     }
 
-    public Object LoadAsset(string name) => LoadAsset(name, typeof(Object));
     public T LoadAsset<T>(string name) where T : Object => (T)LoadAsset(name, typeof(T));
     // name is the full path or the file name, with or without extension, in any case.
     public Object LoadAsset(string name, Type type)

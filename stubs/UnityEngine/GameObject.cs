@@ -11,7 +11,6 @@ public sealed partial class GameObject : Object
     internal bool activeSelfField = true;
     internal bool inScene; // false for prefab assets and clones under construction
 
-    public GameObject() : this("New Game Object") { }
     public GameObject(string name) : this(name, true) { }
     internal GameObject(string name, bool inScene)
     {

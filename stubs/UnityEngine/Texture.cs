@@ -30,15 +30,9 @@ public sealed partial class Texture2D : Texture
     // Copies from the screen; the renderer's stand-in draws nothing, so the pixels read are opaque black.
     public void ReadPixels(Rect source, int destX, int destY)
     {
-        for (int y = 0; y < (int)source.height; y++)
-            for (int x = 0; x < (int)source.width; x++)
-            {
-                int px = destX + x, py = destY + y;
-                if (px < 0 || py < 0 || px >= width || py >= height) continue;
-                int i = (py * width + px) * 4;
-                rgba[i] = rgba[i + 1] = rgba[i + 2] = 0;
-                rgba[i + 3] = 255;
-            }
+        for (int y = Math.Max(destY, 0); y < Math.Min(destY + (int)source.height, height); y++)
+            for (int x = Math.Max(destX, 0); x < Math.Min(destX + (int)source.width, width); x++)
+                BitConverter.TryWriteBytes(rgba.AsSpan((y * width + x) * 4), 0xFF000000u); // r, g, b = 0, a = 255
     }
 
     public void Apply() { }
@@ -136,23 +130,15 @@ static class Png
         if (d == null || d.Length < 24) return false;
         if (d[0] == 137 && d[1] == 80 && d[2] == 78 && d[3] == 71)
         {
-            w = Int(d, 16, 4);
-            h = Int(d, 20, 4);
+            (w, h) = (Int(d, 16, 4), Int(d, 20, 4));
             return true;
         }
-        if (d[0] != 0xFF || d[1] != 0xD8) return false;
-        for (int i = 2; i + 9 < d.Length;)
-        {
-            if (d[i] != 0xFF) return false;
-            byte marker = d[i + 1];
-            if (marker >= 0xC0 && marker <= 0xC3)
+        for (int i = 2; d[0] == 0xFF && d[1] == 0xD8 && i + 9 < d.Length && d[i] == 0xFF; i += 2 + Int(d, i + 2, 2))
+            if (d[i + 1] >= 0xC0 && d[i + 1] <= 0xC3)
             {
-                h = Int(d, i + 5, 2);
-                w = Int(d, i + 7, 2);
+                (h, w) = (Int(d, i + 5, 2), Int(d, i + 7, 2));
                 return true;
             }
-            i += 2 + Int(d, i + 2, 2);
-        }
         return false;
     }
 }

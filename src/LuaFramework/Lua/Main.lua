@@ -14,3 +14,7 @@ function Game.SetGameName(name) print("Game.SetGameName", name) end
 function Game.SetSDKExtend(extend) print("Game.SetSDKExtend", extend) end
 function Game.ShareSuccBack(result) print("Game.ShareSuccBack", result) end
 function Game.SDKSwichAccount(result) print("Game.SDKSwichAccount", result) end
+
+-- The socket's messages: SocketCommand calls this with the command id and the body (a ByteBuffer).
+Network = {}
+function Network.OnSocket(cmd, buffer) print("Network.OnSocket", cmd, buffer) end
