@@ -44,7 +44,6 @@ end";
         SDKManager sdk = GameObject.Find(ManagerName.Game).GetComponent<SDKManager>();
         string path = Path.Combine(Path.GetTempPath(), "sdk-" + Guid.NewGuid().ToString("N") + ".lua");
         File.WriteAllText(path, Script);
-        Directory.CreateDirectory(Application.persistentDataPath);
         object[] got = null;
         var log = Logged(() =>
         {

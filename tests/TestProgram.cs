@@ -26,7 +26,6 @@ static class TestProgram
         {
             started = true;
             Application.dataPath = Src;
-            Directory.CreateDirectory(Persistent);
             Application.persistentDataPath = Persistent;
             Application.LogCallback onLog = (text, stack, type) => StartLog.Add(text);
             Application.logMessageReceived += onLog;

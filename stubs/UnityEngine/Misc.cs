@@ -50,7 +50,7 @@ public static partial class Application
             }
             return persistent;
         }
-        set => persistent = value;
+        set { persistent = value; Directory.CreateDirectory(value); }
     }
     public static int targetFrameRate { get; set; } = -1;
 
