@@ -399,10 +399,10 @@ public class UIListBase : LuaBaseView
         else
         {
             int firstRow = Mathf.Max(0, Mathf.FloorToInt(top / itemSize.y));
-            // A row cut at the top lets one more row in at the bottom.
-            int rows = top - firstRow * itemSize.y > 0.01f ? rollCount + 1 : rollCount;
+            // The last row seen is the one the viewport's bottom edge cuts.
+            int lastRow = Mathf.CeilToInt((top + scrollRect.viewport.rect.height) / itemSize.y - 0.01f) - 1;
             ShowMinIndex = firstRow * columnsCount;
-            ShowMaxIndex = Mathf.Min(count, (firstRow + rows) * columnsCount) - 1;
+            ShowMaxIndex = Mathf.Min(count, (lastRow + 1) * columnsCount) - 1;
         }
         PutBack(0, ShowMinIndex - 1);
         PutBack(ShowMaxIndex + 1, int.MaxValue);

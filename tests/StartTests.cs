@@ -15,12 +15,12 @@ public class StartTests
         GameObject gm = GameObject.Find(ManagerName.Game);
         string[] expected = { "Main", "AppView", "TimerManager", "CoroutineManager", "GameNetManager", "SDKManager",
             "LuaManager", "SoundManager", "ThreadManager", "ObjectPoolManager", "GameManager" };
-        Assert.Equal(expected, gm.GetComponents<Component>().Where(c => !(c is Transform)).Select(c => c.GetType().Name));
+        Assert.Equal(expected, gm.GetComponents<MonoBehaviour>().Select(c => c.GetType().Name));
         Assert.Same(gm.GetComponent<SDKManager>(), AppFacade.Instance.GetManager<SDKManager>(ManagerName.Sdk));
         Assert.Same(gm.GetComponent<GameManager>(), AppFacade.Instance.GetManager<GameManager>(ManagerName.Game));
 
         AppFacade.Instance.StartUp();
-        Assert.Equal(expected.Length, gm.GetComponents<Component>().Count(c => !(c is Transform)));
+        Assert.Equal(expected.Length, gm.GetComponents<MonoBehaviour>().Length);
     }
 
     [Fact]

@@ -74,27 +74,27 @@ end";
         try
         {
             UIListBase list = root.AddComponent<UIListBase>();
-            GameObject scroll = Child(root, "Scroll", 200, 300);
+            GameObject scroll = Child(root, "Scroll", 200, 250);
             ScrollRect scrollRect = scroll.AddComponent<ScrollRect>();
-            GameObject viewport = Child(scroll, "Viewport", 200, 300);
+            GameObject viewport = Child(scroll, "Viewport", 200, 250);
             GameObject content = Child(viewport, "Content", 200, 0);
             GameObject template = Child(content, "Item", 100, 100);
             scrollRect.viewport = (RectTransform)viewport.transform;
             scrollRect.content = (RectTransform)content.transform;
             System.Func<int> made = () => content.GetComponentsInChildren<UIListItemBase>(true).Length;
 
-            // 300 high shows 3 rows of 2; one row more is made for a row cut at the top.
+            // 250 high shows 3 rows of 2; one row more is made for rows cut at the top and the bottom.
             object[] r = lua.CallFunction("UIListTest.Start", list, template, scroll);
             Assert.Equal(new object[] { "0,1,2,3,4,5", 100.0, 8.0 }, r);
             Assert.False(template.activeSelf);
 
-            // 5000 high, 4700 to scroll: 150 down shows rows 1..4, so only 6..9 are new.
-            r = lua.CallFunction("UIListTest.Scroll", 1 - 150 / 4700.0);
-            Assert.Equal(new object[] { "6,7,8,9", 2.0, 9.0 }, r);
-            Assert.Equal(new[] { "2", "3", "4", "5", "6", "7", "8", "9" }, list.itemList.Keys.OrderBy(k => int.Parse(k)));
+            // 5000 high, 4750 to scroll: 150 down shows 150..400, rows 1..3, so only 6 and 7 are new.
+            r = lua.CallFunction("UIListTest.Scroll", 1 - 150 / 4750.0);
+            Assert.Equal(new object[] { "6,7", 2.0, 7.0 }, r);
+            Assert.Equal(new[] { "2", "3", "4", "5", "6", "7" }, list.itemList.Keys.OrderBy(k => int.Parse(k)));
             r = lua.CallFunction("UIListTest.Scroll", 0.0);
             Assert.Equal(new object[] { "94,95,96,97,98,99", 94.0, 99.0 }, r);
-            Assert.Equal(8, made());
+            Assert.Equal(6, made());
 
             r = lua.CallFunction("UIListTest.Select", 50);
             Assert.Equal(new object[] { "50,51,52,53,54,55", 50.0, 50.0 }, r);

@@ -8,15 +8,11 @@ namespace LuaFramework {
         private AudioSource audioSource;
 
         void Awake() {
-            // On a child object, so the scene object "GameManager" holds only the managers.
-            GameObject go = new GameObject("Audio");
-            go.transform.SetParent(transform, false);
-            audioSource = go.AddComponent<AudioSource>();
+            audioSource = gameObject.AddComponent<AudioSource>();
         }
 
         /// <summary>
-        /// Plays the clip Resources/name; 10000 is full volume, so 5000 plays it at half. The type is
-        /// 0 for UI sounds, the only kind there is.
+        /// Plays the clip Resources/name; 10000 is full volume, so 5000 plays it at half.
         /// </summary>
         public void PlayAudio(string name, int type, float volume) {
             AudioClip clip = Resources.Load<AudioClip>(name);

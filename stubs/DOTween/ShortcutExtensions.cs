@@ -1,5 +1,4 @@
-// Stands in for DOTween's transform shortcuts DOMove and DOPath (DG.Tweening.ShortcutExtensions) and
-// its path kinds (DG.Tweening.PathType, DG.Tweening.PathMode).
+// Stands in for DOTween's DOMove and DOPath (DG.Tweening.ShortcutExtensions), PathType and PathMode.
 using UnityEngine;
 
 namespace DG.Tweening
@@ -12,9 +11,7 @@ namespace DG.Tweening
             return new Tweener(target, new[] { target.position, endValue }, duration);
         }
 
-        // Moves the world position from where it is through each point of path in turn. Only straight
-        // segments (Linear) in all three axes (Full3D) exist here, so resolution, which sets how finely
-        // curved paths are measured, changes nothing.
+        // Through each point in turn; only straight segments exist, so resolution is unused.
         public static Tweener DOPath(this Transform target, Vector3[] path, float duration, PathType pathType, PathMode pathMode, int resolution)
         {
             var points = new Vector3[path.Length + 1];

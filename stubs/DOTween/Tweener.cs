@@ -1,5 +1,4 @@
-// Stands in for DOTween's Tweener (DG.Tweening.Tweener): a move of a transform along straight
-// segments at an even speed over a duration, advanced with the frames, then a callback.
+// Stands in for DOTween's Tweener: a move along straight segments at an even speed, then a callback.
 using UnityEngine;
 
 namespace DG.Tweening
@@ -14,7 +13,7 @@ namespace DG.Tweening
         float elapsed;
         TweenCallback onComplete;
 
-        // points[0] is where the target was when the tween was made; it then passes each other point in turn.
+        // points[0] is where the target was when the tween was made.
         internal Tweener(Transform target, Vector3[] points, float duration)
         {
             this.target = target;

@@ -1,5 +1,4 @@
-// Stands in for DragonBones' armature (DragonBones.Armature), its animation player
-// (DragonBones.Animation) and the state of a play (DragonBones.AnimationState).
+// Stands in for DragonBones' Armature, Animation and AnimationState.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -24,8 +23,7 @@ namespace DragonBones
         public Animation animation { get; }
         public EventDispatcher eventDispatcher { get; } = new EventDispatcher();
 
-        // The clock that drives this armature; setting null takes it out of its clock. A child armature
-        // in no clock is driven by the armature whose slot holds it.
+        // Null takes it out of its clock; a child armature in no clock is driven by its parent's slot.
         public WorldClock clock
         {
             get => clockField;
@@ -36,9 +34,8 @@ namespace DragonBones
             }
         }
 
-        // Kept for the caller; nothing here depends on it.
+        // Only kept: nothing here depends on them.
         public bool isIndependent { get; set; }
-        // Nothing is drawn here, so the mirror is only kept.
         public bool flipX { get; set; }
 
         internal bool Gone => disposed || (GameObject)display == null;
@@ -88,8 +85,7 @@ namespace DragonBones
             this.lengths = lengths;
         }
 
-        // Plays the named animation from its start, playTimes times (below 1: for ever), in place of the
-        // one playing. Null, with the old one going on, for an unknown name.
+        // Plays from the start playTimes times (below 1: for ever); null for an unknown name.
         public AnimationState Play(string animationName, int playTimes)
         {
             if (animationName == null || !lengths.TryGetValue(animationName, out float length)) return null;
@@ -102,8 +98,7 @@ namespace DragonBones
             AnimationState s = state;
             if (s == null || s.done) return;
             s.time += passedTime;
-            // A sum of frame times may fall short of a whole play by a rounding; an empty animation
-            // plays once a frame.
+            // The 1e-4 absorbs rounding in summed frame times; an empty animation plays once a frame.
             int plays = s.totalTime > 0 ? (int)((s.time + 1e-4f) / s.totalTime) : s.played + 1;
             while (state == s && !s.done && s.played < plays)
             {

@@ -1,5 +1,4 @@
-// Stands in for DragonBones' armature events (DragonBones.EventObject) and the listeners of an
-// armature (its eventDispatcher).
+// Stands in for DragonBones' EventObject and an armature's event dispatcher.
 using System.Collections.Generic;
 
 namespace DragonBones

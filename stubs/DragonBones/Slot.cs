@@ -1,5 +1,4 @@
-// Stands in for DragonBones' slots (DragonBones.Slot, DragonBones.UnitySlot): a named place in an
-// armature, a child GameObject of the armature's, showing one of its displays or a child armature.
+// Stands in for DragonBones' Slot and UnitySlot: a named child GameObject of the armature's.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -20,8 +19,7 @@ namespace DragonBones
         // The slot's GameObject.
         public object display => gameObject;
 
-        // A child armature's display is put at the slot, under its GameObject; the one it replaces
-        // leaves the slot and is hidden.
+        // The child's display goes under the slot's GameObject; the one it replaces is hidden.
         public Armature childArmature
         {
             get => child;
@@ -60,8 +58,7 @@ namespace DragonBones
         // The GameObject the slot shows on.
         public GameObject renderDisplay => gameObject;
 
-        // Asks for a redraw of the slot at the next frame; nothing is drawn here, and every change
-        // to a slot is already in place, so there is nothing to do.
+        // Nothing is drawn here, so a redraw request does nothing.
         public void InvalidUpdate()
         {
         }

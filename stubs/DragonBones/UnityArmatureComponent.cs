@@ -1,5 +1,4 @@
-// Stands in for DragonBones' armature component (DragonBones.UnityArmatureComponent): it holds the
-// armature built on its GameObject.
+// Stands in for DragonBones' UnityArmatureComponent: it holds the armature built on its GameObject.
 using UnityEngine;
 
 namespace DragonBones

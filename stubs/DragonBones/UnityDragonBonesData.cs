@@ -1,9 +1,6 @@
-// Stands in for DragonBones' data asset (DragonBones.UnityDragonBonesData). Its ".asset" file is a
-// JSON document filled into the public fields below:
-// {"armatures": [{"name": "hero",
-//                 "slots": [{"name": "weapon", "x": 1, "y": 2, "displays": ["sword", "axe"]}],
-//                 "animations": [{"name": "idle", "duration": 0.5}]}]}
-// A slot's x and y (default 0) place it in its armature; a duration is the length in seconds of one play.
+// Stands in for DragonBones' data asset (DragonBones.UnityDragonBonesData); its ".asset" JSON fills the fields:
+// {"armatures": [{"name": "hero", "slots": [{"name": "weapon", "x": 1, "y": 2, "displays": ["sword"]}],
+//                 "animations": [{"name": "idle", "duration": 0.5}]}]}   (duration: seconds of one play)
 using System;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
-// Stands in for DragonBones' factory (DragonBones.UnityFactory): it keeps the armatures of loaded data
-// by name and builds them as GameObjects, one for the armature and one child per slot.
+// Stands in for DragonBones' UnityFactory: it builds loaded armatures as a GameObject with a child per slot.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -12,27 +11,23 @@ namespace DragonBones
         readonly Dictionary<string, (UnityDragonBonesData.ArmatureEntry entry, float scale)> armatures =
             new Dictionary<string, (UnityDragonBonesData.ArmatureEntry, float)>();
 
-        // Drives the armatures added to it with the frames.
         public WorldClock clock { get; } = new WorldClock();
 
-        // Slot positions are multiplied by armatureScale. Nothing is drawn here, so isUGUI and
-        // texScale change nothing. A later armature of the same name replaces an earlier one.
+        // Slot positions are scaled by armatureScale; nothing is drawn, so isUGUI and texScale are unused.
         public void LoadData(UnityDragonBonesData data, bool isUGUI, float armatureScale, float texScale)
         {
             foreach (UnityDragonBonesData.ArmatureEntry entry in data.armatures ?? new UnityDragonBonesData.ArmatureEntry[0])
                 armatures[entry.name] = (entry, armatureScale);
         }
 
-        // A new armature on a new GameObject, in no clock; null for an unknown name.
+        // On a new GameObject, in no clock; null for an unknown name.
         public Armature BuildArmature(string armatureName)
         {
             return Build(armatureName, null);
         }
 
-        // The armature is built on gameObject (a new one when null), shown by a UnityArmatureComponent
-        // added to it and driven by the factory clock. Every armature name is unique here and there are
-        // no skins or atlases, so the three names between are not read; nothing is drawn, so neither is
-        // isUGUI. Null for an unknown name.
+        // Built on gameObject (a new one when null) and driven by the factory clock; there are no
+        // skins or atlases, so the three names between are unused. Null for an unknown name.
         public UnityArmatureComponent BuildArmatureComponent(string armatureName, string dragonBonesName, string skinName, string textureAtlasName, GameObject gameObject, bool isUGUI)
         {
             Armature armature = Build(armatureName, gameObject);

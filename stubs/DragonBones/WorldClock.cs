@@ -1,5 +1,4 @@
-// Stands in for DragonBones' clock (DragonBones.WorldClock): it advances its armatures by the frame
-// time each frame, from a scene object made on first use.
+// Stands in for DragonBones' WorldClock: it advances its armatures each frame from a scene object.
 using System.Collections.Generic;
 using UnityEngine;
 

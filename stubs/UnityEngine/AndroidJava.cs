@@ -1,7 +1,5 @@
-// Stands in for Unity's AndroidJavaClass/AndroidJavaObject (the bridge to Java on Android) and for
-// the game's Java activity behind it (UnityPlayer.currentActivity). The activity answers as the
-// native side does, through UnitySendMessage to the object "GameManager": sign-in, share and switch
-// account answer at once; billing leaves each order unpaid until AndroidBilling.PayPending().
+// Stands in for Unity's AndroidJavaClass/AndroidJavaObject and the game's Java activity behind them.
+// The activity answers by UnitySendMessage to "GameManager"; orders stay unpaid until AndroidBilling.PayPending().
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -57,7 +55,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>The game's activity: it logs each call it receives and answers by UnitySendMessage.</summary>
+    // It logs each call it receives.
     sealed class AndroidActivity : AndroidJavaObject
     {
         internal static readonly AndroidActivity Current = new AndroidActivity();
@@ -95,10 +93,9 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>The store behind the activity's billing: only this call pays.</summary>
     public static class AndroidBilling
     {
-        /// <summary>Pays every order the activity holds unpaid; each answers BuySuccess with its pay code.</summary>
+        // Each unpaid order answers BuySuccess with its pay code.
         public static void PayPending()
         {
             List<string> orders = new List<string>(AndroidActivity.Current.unpaid);

@@ -1,6 +1,5 @@
-// Stand-in for Unity's AssetBundleManifest (UnityEngine.AssetBundleManifest), the asset "AssetBundleManifest" of
-// the bundle named after the build folder. Here it derives from ScriptableObject, so the stand-in's ".asset" JSON
-// fills it: {"bundles": [{"name": "bagpanel.assetbundle", "dependencies": ["common.assetbundle"]}]}.
+// Stand-in for Unity's AssetBundleManifest (UnityEngine.AssetBundleManifest). An ".asset" JSON fills it:
+// {"bundles": [{"name": "bagpanel.assetbundle", "dependencies": ["common.assetbundle"]}]}.
 using System;
 
 namespace UnityEngine

@@ -79,12 +79,9 @@ public partial class AssetBundle : Object
     public T[] LoadAllAssets<T>() where T : Object =>
         entries.Keys.ToArray().Select(p => AssetFormats.Get(cache, p, () => entries[p], typeof(T))).Where(a => a != null).Cast<T>().ToArray();
 
-    public string[] GetAllAssetNames() => entries.Keys.Select(p => p.ToLowerInvariant()).ToArray();
-
+    // Loaded assets stay: the game unloads with false only.
     public void Unload(bool unloadAllLoadedObjects)
     {
-        if (unloadAllLoadedObjects)
-            foreach (Object asset in cache.Values) DestroyImmediate(asset);
         entries.Clear();
         cache.Clear();
         destroyed = true;
@@ -96,7 +93,6 @@ public static partial class Resources
 {
     internal static readonly Dictionary<(string, Type), Object> cache = new();
 
-    public static Object Load(string path) => Load(path, typeof(Object));
     public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
     public static Object Load(string path, Type systemTypeInstance)
     {
@@ -115,9 +111,8 @@ static class AssetFormats
 {
     static Type Natural(string path) => Path.GetExtension(path).ToLowerInvariant() switch
     {
-        ".prefab" => typeof(GameObject), ".png" or ".jpg" or ".jpeg" => typeof(Texture2D),
-        ".ttf" or ".otf" or ".fontsettings" => typeof(Font), ".mat" => typeof(Material),
-        ".wav" or ".ogg" or ".mp3" => typeof(AudioClip), ".asset" => typeof(ScriptableObject), _ => typeof(TextAsset),
+        ".prefab" => typeof(GameObject), ".png" or ".jpg" or ".jpeg" => typeof(Texture2D), ".ttf" => typeof(Font),
+        ".mat" => typeof(Material), ".wav" or ".ogg" or ".mp3" => typeof(AudioClip), ".asset" => typeof(ScriptableObject), _ => typeof(TextAsset),
     };
 
     // The type made for a request of `type` from a file whose natural type is `natural`, or null.

@@ -31,7 +31,7 @@ public static partial class EngineLoop
             if (b.awoken && !b.started && Live(b))
             {
                 b.started = true;
-                if (Call(b, "Start") is IEnumerator routine) b.StartCoroutine(routine);
+                Call(b, "Start");
             }
         Each("Update");
         RunCoroutines(false);
@@ -48,24 +48,6 @@ public static partial class EngineLoop
         objects.RemoveAll(o => o.destroyed);
         time += Time.deltaTime;
         inFrame = false;
-    }
-
-    // Destroys every scene object at once and clears coroutines, time and the stand-ins' records.
-    public static void Reset()
-    {
-        foreach (GameObject go in objects.ToArray())
-            if (!go.destroyed && go.transform.parent == null) DestroyNow(go);
-        objects.Clear();
-        behaviours.Clear();
-        coroutines.Clear();
-        destroys.Clear();
-        time = 0;
-        frameCount = 0;
-        SceneManager.ResetScenes();
-        AudioSource.played.Clear();
-        Resources.cache.Clear();
-        Screen.width = 1920;
-        Screen.height = 1080;
     }
 
     static bool Live(MonoBehaviour b) => !b.destroyed && b.isActiveAndEnabled;
@@ -96,12 +78,10 @@ public static partial class EngineLoop
         }
     }
 
-    static object Call(MonoBehaviour b, string name)
+    static void Call(MonoBehaviour b, string name)
     {
-        MethodInfo m = Message(b.GetType(), name);
-        if (m == null) return null;
-        try { return m.Invoke(b, null); }
-        catch (TargetInvocationException e) { Debug.LogException(e.InnerException); return null; }
+        try { Message(b.GetType(), name)?.Invoke(b, null); }
+        catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
     }
 
     internal static void SendMessage(GameObject go, string method, object value)
@@ -166,7 +146,7 @@ public static partial class EngineLoop
             if (active) Wake(b);
             else
             {
-                StopCoroutines(b, null);
+                StopCoroutines(b);
                 if (b.awoken && b.enabled) Call(b, "OnDisable");
             }
         }
@@ -211,14 +191,11 @@ public static partial class EngineLoop
             go.transform.parentT?.children.Remove(go.transform);
             go.transform.parentT = null;
         }
-        else if (obj is Transform)
-            Debug.LogError("Destroying the transform component is not permitted. Destroy the GameObject instead.");
         else if (obj is Component c)
         {
             DestroyComponent(c);
             c.go.components.Remove(c);
         }
-        else obj.destroyed = true;
     }
 
     static void DestroyTree(GameObject go)
@@ -232,7 +209,7 @@ public static partial class EngineLoop
     {
         if (c is MonoBehaviour b && c.go.inScene && !b.destroyed)
         {
-            StopCoroutines(b, null);
+            StopCoroutines(b);
             if (b.awoken)
             {
                 if (b.isActiveAndEnabled) Call(b, "OnDisable");
@@ -246,62 +223,36 @@ public static partial class EngineLoop
 
     internal static Coroutine StartCoroutine(MonoBehaviour b, IEnumerator routine)
     {
-        if (routine == null) throw new NullReferenceException("routine is null");
-        if (!b.gameObject.activeInHierarchy)
-        {
-            Debug.LogError("Coroutine couldn't be started because the the game object '" + b.name + "' is inactive!");
-            return null;
-        }
         var co = new Coroutine { owner = b, routine = routine };
-        co.stack.Push(routine);
         coroutines.Add(co);
         Step(co);
         return co;
     }
 
-    internal static void StopCoroutines(MonoBehaviour b, IEnumerator routine)
+    internal static void StopCoroutines(MonoBehaviour b)
     {
         foreach (Coroutine co in coroutines)
-            if (co.owner == b && (routine == null || co.routine == routine)) co.done = true;
+            if (co.owner == b) co.done = true;
     }
 
-    // Runs the routine up to its next yield; a yielded IEnumerator runs nested at once.
+    // Runs the routine up to its next yield.
     static void Step(Coroutine co)
     {
-        while (!co.done)
-        {
-            IEnumerator top = co.stack.Peek();
-            bool more;
-            try { more = top.MoveNext(); }
-            catch (Exception e) { Debug.LogException(e); co.done = true; return; }
-            if (!more)
-            {
-                co.stack.Pop();
-                if (co.stack.Count == 0) co.done = true;
-                continue;
-            }
-            object y = top.Current;
-            if (y is IEnumerator inner && y is not CustomYieldInstruction) { co.stack.Push(inner); continue; }
-            co.wait = y;
-            co.frame = frameCount;
-            co.endOfFrame = inFrame && !inEndOfFrame ? frameCount : frameCount + 1;
-            if (y is WaitForSeconds w) co.until = time + w.seconds;
-            return;
-        }
+        bool more;
+        try { more = co.routine.MoveNext(); }
+        catch (Exception e) { Debug.LogException(e); co.done = true; return; }
+        if (!more) { co.done = true; return; }
+        co.wait = co.routine.Current;
+        co.frame = frameCount;
+        co.endOfFrame = inFrame && !inEndOfFrame ? frameCount : frameCount + 1;
     }
 
     static bool Ready(Coroutine co, bool endOfFrame)
     {
         if (co.wait is WaitForEndOfFrame) return endOfFrame && frameCount >= co.endOfFrame;
         if (endOfFrame || frameCount <= co.frame) return false;
-        return co.wait switch
-        {
-            WaitForSeconds => time + 1e-6 >= co.until,
-            Coroutine c => c.done,
-            AsyncOperation op => op.isDone,
-            CustomYieldInstruction y => !y.keepWaiting,
-            _ => true,
-        };
+        if (co.wait is AsyncOperation op) return op.isDone;
+        return co.wait is not WWW w || w.isDone;
     }
 
     static void RunCoroutines(bool endOfFrame)

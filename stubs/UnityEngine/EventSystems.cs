@@ -5,16 +5,12 @@ namespace UnityEngine.EventSystems;
 
 public abstract partial class UIBehaviour : MonoBehaviour
 {
-    protected virtual void Awake() { }
     protected virtual void OnEnable() { }
-    protected virtual void Start() { }
-    protected virtual void OnDisable() { }
-    protected virtual void OnDestroy() { }
 }
 
 public partial class EventSystem : UIBehaviour
 {
-    public static EventSystem current { get; set; }
+    public static EventSystem current { get; }
 }
 
 public partial class BaseEventData

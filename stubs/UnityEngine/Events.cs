@@ -20,7 +20,6 @@ public abstract partial class UnityEventBase
 public partial class UnityEvent : UnityEventBase
 {
     public void AddListener(UnityAction call) => calls.Add(call);
-    public void RemoveListener(UnityAction call) => calls.Remove(call);
     public void Invoke() { foreach (UnityAction call in calls.ToArray()) call(); }
 }
 
@@ -36,6 +35,5 @@ public partial class UnityEvent<T0> : UnityEventBase
 public partial class UnityEvent<T0, T1> : UnityEventBase
 {
     public void AddListener(UnityAction<T0, T1> call) => calls.Add(call);
-    public void RemoveListener(UnityAction<T0, T1> call) => calls.Remove(call);
     public void Invoke(T0 arg0, T1 arg1) { foreach (UnityAction<T0, T1> call in calls.ToArray()) call(arg0, arg1); }
 }

@@ -41,7 +41,7 @@ public sealed partial class GameObject : Object
         if (typeof(Transform).IsAssignableFrom(componentType))
         {
             if (componentType == typeof(RectTransform)) EnsureRectTransform();
-            return componentType.IsInstanceOfType(transform) ? transform : null;
+            return transform;
         }
         if (typeof(UIBehaviour).IsAssignableFrom(componentType)) EnsureRectTransform();
         var c = (Component)Activator.CreateInstance(componentType, true);
@@ -73,11 +73,6 @@ public sealed partial class GameObject : Object
     public Component GetComponent(Type type) => components.Find(type.IsInstanceOfType);
     public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
     public T[] GetComponents<T>() => components.FindAll(c => c is T).ConvertAll(c => (T)(object)c).ToArray();
-    public T GetComponentInChildren<T>(bool includeInactive = false)
-    {
-        T[] all = GetComponentsInChildren<T>(includeInactive);
-        return all.Length > 0 ? all[0] : default;
-    }
     public T[] GetComponentsInChildren<T>(bool includeInactive = false)
     {
         var found = new List<T>();
@@ -102,14 +97,10 @@ public partial class Component : Object
     public GameObject gameObject => go;
     public Transform transform => go?.transform;
     internal override string GetName() => go != null ? go.name : base.GetName();
-    internal override void SetName(string value) { if (go != null) go.name = value; else base.SetName(value); }
 
-    public Component GetComponent(Type type) => go.GetComponent(type);
     public T GetComponent<T>() => go.GetComponent<T>();
     public T[] GetComponents<T>() => go.GetComponents<T>();
-    public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
     public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
-    public void SendMessage(string methodName, object value = null) => go.SendMessage(methodName, value);
 }
 
 public partial class Behaviour : Component

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Mathf (UnityEngine.Mathf): the rounding to int and the int Min and Max that the list uses.
+// Stand-in for Unity's Mathf (UnityEngine.Mathf): the int rounding, Min and Max that the list uses.
 using System;
 
 namespace UnityEngine

@@ -7,10 +7,10 @@ using System.Reflection;
 
 namespace UnityEngine;
 
-public enum LogType { Error, Assert, Warning, Log, Exception }
-public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-public enum HorizontalWrapMode { Wrap, Overflow }
-public enum VerticalWrapMode { Truncate, Overflow }
+public enum LogType { Error, Warning = 2, Log, Exception }
+public enum TextAnchor { MiddleCenter = 4 }
+public enum HorizontalWrapMode { }
+public enum VerticalWrapMode { }
 
 // One console line per call (errors prefixed); every call also raises Application.logMessageReceived.
 public static partial class Debug
@@ -38,7 +38,7 @@ public static partial class Application
     static string persistent;
 
     // Unity's Assets folder; the program and the tests set it.
-    public static string dataPath { get; set; } = Environment.CurrentDirectory.Replace('\\', '/');
+    public static string dataPath { get; set; }
     public static string persistentDataPath
     {
         get
@@ -68,7 +68,6 @@ public static partial class Screen
 public static partial class Time
 {
     public static float deltaTime => 1f / (Application.targetFrameRate > 0 ? Application.targetFrameRate : 30);
-    public static float time => (float)EngineLoop.time;
     public static int frameCount => EngineLoop.frameCount;
 }
 
@@ -93,15 +92,5 @@ public sealed partial class AudioSource : Behaviour
     // The audio device: what was played, in order, as (clip name, volume heard).
     public static readonly List<(string clip, float volume)> played = new();
 
-    [SerializeField] AudioClip m_Clip;
-    [SerializeField] float m_Volume = 1f;
-    public AudioClip clip { get => m_Clip; set => m_Clip = value; }
-    public float volume { get => m_Volume; set => m_Volume = Mathf.Clamp01(value); }
-
-    public void Play() { if (m_Clip != null) played.Add((m_Clip.name, m_Volume)); }
-    public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
-    {
-        if (clip == null) { Debug.LogError("PlayOneShot was called with a null AudioClip."); return; }
-        played.Add((clip.name, m_Volume * volumeScale));
-    }
+    public void PlayOneShot(AudioClip clip, float volumeScale) => played.Add((clip.name, volumeScale));
 }

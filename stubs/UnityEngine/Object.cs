@@ -15,9 +15,8 @@ public partial class Object
     string m_Name = "";
     internal bool destroyed;
 
-    public string name { get => GetName(); set => SetName(value); }
+    public string name { get => GetName(); set => m_Name = value; }
     internal virtual string GetName() => m_Name;
-    internal virtual void SetName(string value) => m_Name = value;
 
     // A destroyed object compares equal to null, as in Unity.
     public static bool operator ==(Object x, Object y)
@@ -27,33 +26,21 @@ public partial class Object
         return ReferenceEquals(x, y);
     }
     public static bool operator !=(Object x, Object y) => !(x == y);
-    public static implicit operator bool(Object exists) => (object)exists != null && !exists.destroyed;
     public override string ToString() => destroyed ? "null" : name + " (" + GetType().FullName + ")";
 
     public static void Destroy(Object obj, float t = 0f) => EngineLoop.QueueDestroy(obj, t);
     public static void DestroyImmediate(Object obj) => EngineLoop.DestroyNow(obj);
-    public static void DontDestroyOnLoad(Object target) { }
-    public static Object Instantiate(Object original) => Cloner.Instantiate(original, null);
-    public static Object Instantiate(Object original, Transform parent) => Cloner.Instantiate(original, parent);
     public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Instantiate(original, null);
     public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Instantiate(original, parent);
-
-    internal Object ShallowCopy() => (Object)MemberwiseClone();
 }
 
 // Deep copy of a GameObject tree the way Unity's serializer does it.
 static class Cloner
 {
+    // The game instantiates GameObjects only.
     internal static Object Instantiate(Object original, Transform parent)
     {
-        if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
-        GameObject src = original as GameObject ?? (original as Component)?.gameObject;
-        if (src == null)
-        {
-            Object copy = original.ShallowCopy();
-            copy.name = original.name + "(Clone)";
-            return copy;
-        }
+        var src = (GameObject)original;
         var map = new Dictionary<Object, Object>();
         GameObject clone = CloneTree(src, map);
         foreach (var pair in map)
@@ -62,7 +49,7 @@ static class Cloner
         if (parent != null) clone.transform.SetParent(parent, false);
         else if (src.transform.parent != null) clone.transform.localPosition = src.transform.position;
         EngineLoop.Enter(clone);
-        return original is Component ? map[original] : clone;
+        return clone;
     }
 
     static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map)

@@ -1,5 +1,4 @@
-// Stand-in for the parts of Unity's Rect, RectTransform and Mathf that a graphic uses to lay out its mesh
-// (UnityEngine.RectTransform.rect and friends).
+// Stand-in for Unity's Rect.center, RectTransform.rect and Mathf parts that a graphic's mesh uses.
 namespace UnityEngine
 {
     public partial struct Rect

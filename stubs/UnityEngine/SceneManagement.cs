@@ -5,7 +5,7 @@ using UnityEngine.Events;
 
 namespace UnityEngine.SceneManagement;
 
-public enum LoadSceneMode { Single, Additive }
+public enum LoadSceneMode { Single }
 
 public partial struct Scene
 {
@@ -13,25 +13,22 @@ public partial struct Scene
     public string name { get; }
 }
 
-// Scenes hold no objects here: loading one only changes the active scene name and raises
-// sceneLoaded; the objects already in the scene stay.
+// Scenes hold no objects: loading one only renames the active scene and raises sceneLoaded.
 public static partial class SceneManager
 {
-    const string StartScene = "start";
-    static Scene active = new Scene(StartScene);
-    static readonly List<(AsyncOperation op, string name, LoadSceneMode mode)> pending = new();
+    static Scene active = new Scene("start");
+    static readonly List<(AsyncOperation op, string name)> pending = new();
 
     public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
     public static Scene GetActiveScene() => active;
-    public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) => Activate(sceneName, mode);
+    public static void LoadScene(string sceneName) => Activate(sceneName);
 
-    // Loads on the next frames: stays at progress 0.9 while allowSceneActivation is false,
-    // otherwise activates on a following frame.
-    public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
+    // Activates on a following frame once allowSceneActivation is true.
+    public static AsyncOperation LoadSceneAsync(string sceneName)
     {
         var op = new AsyncOperation();
-        pending.Add((op, sceneName, mode));
+        pending.Add((op, sceneName));
         return op;
     }
 
@@ -39,26 +36,17 @@ public static partial class SceneManager
     {
         foreach (var p in pending.ToArray())
         {
-            if (!p.op.allowSceneActivation) { p.op.progress = 0.9f; continue; }
+            if (!p.op.allowSceneActivation) continue;
             pending.Remove(p);
-            Activate(p.name, p.mode);
-            p.op.progress = 1f;
+            Activate(p.name);
             p.op.isDone = true;
         }
     }
 
-    static void Activate(string name, LoadSceneMode mode)
+    static void Activate(string name)
     {
-        var scene = new Scene(name);
-        if (mode == LoadSceneMode.Single) active = scene;
-        try { sceneLoaded?.Invoke(scene, mode); }
+        active = new Scene(name);
+        try { sceneLoaded?.Invoke(active, LoadSceneMode.Single); }
         catch (Exception e) { Debug.LogException(e); }
-    }
-
-    internal static void ResetScenes()
-    {
-        active = new Scene(StartScene);
-        pending.Clear();
-        sceneLoaded = null;
     }
 }

@@ -6,7 +6,7 @@ using System.Text;
 
 namespace UnityEngine;
 
-public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
 
 public partial class Texture : Object
 {
@@ -53,10 +53,9 @@ public sealed partial class Texture2D : Texture
 public sealed partial class Sprite : Object
 {
     public Texture2D texture { get; private set; }
-    public Rect rect { get; private set; }
 
     public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) =>
-        new Sprite { texture = texture, rect = rect, name = texture.name };
+        new Sprite { texture = texture, name = texture.name };
 }
 
 static class Png

@@ -25,7 +25,7 @@ public partial class Transform : Component, IEnumerable
     static Vector3 Divide(Vector3 a, Vector3 b) =>
         new Vector3(b.x == 0 ? 0 : a.x / b.x, b.y == 0 ? 0 : a.y / b.y, b.z == 0 ? 0 : a.z / b.z);
 
-    public Transform parent { get => parentT; set => SetParent(value); }
+    public Transform parent => parentT;
     public void SetParent(Transform p) => SetParent(p, true);
     public void SetParent(Transform p, bool worldPositionStays)
     {
@@ -41,9 +41,6 @@ public partial class Transform : Component, IEnumerable
         }
         if (before != gameObject.activeInHierarchy) EngineLoop.ActiveChanged(gameObject, !before);
     }
-
-    public int childCount => children.Count;
-    public Transform GetChild(int index) => children[index];
 
     // "a/b" walks down by child names; inactive children are found too.
     public Transform Find(string n)

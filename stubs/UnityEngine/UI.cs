@@ -44,14 +44,12 @@ public partial class Image : MaskableGraphic
 
 public partial class Text : MaskableGraphic
 {
-    [SerializeField] string m_Text = "";
     [SerializeField] Font m_Font;
     [SerializeField] int m_FontSize = 14;
     [SerializeField] TextAnchor m_Alignment;
     [SerializeField] HorizontalWrapMode m_HorizontalOverflow;
     [SerializeField] VerticalWrapMode m_VerticalOverflow;
 
-    public virtual string text { get => m_Text; set { m_Text = value ?? ""; SetVerticesDirty(); } }
     public Font font { get => m_Font; set => m_Font = value; }
     public int fontSize { get => m_FontSize; set => m_FontSize = value; }
     public TextAnchor alignment { get => m_Alignment; set => m_Alignment = value; }
@@ -65,13 +63,11 @@ public partial class Shadow : UIBehaviour
     public Color effectColor { get => m_EffectColor; set => m_EffectColor = value; }
 }
 
-public partial class Selectable : UIBehaviour { }
-
-public partial class Button : Selectable, IPointerClickHandler
+public partial class Button : UIBehaviour, IPointerClickHandler
 {
     [Serializable] public partial class ButtonClickedEvent : UnityEvent { }
     [SerializeField] ButtonClickedEvent m_OnClick = new();
-    public ButtonClickedEvent onClick { get => m_OnClick; set => m_OnClick = value; }
+    public ButtonClickedEvent onClick => m_OnClick;
 
     public virtual void OnPointerClick(PointerEventData eventData)
     {
@@ -79,7 +75,7 @@ public partial class Button : Selectable, IPointerClickHandler
     }
 }
 
-public partial class Toggle : Selectable, IPointerClickHandler
+public partial class Toggle : UIBehaviour, IPointerClickHandler
 {
     [Serializable] public partial class ToggleEvent : UnityEvent<bool> { }
     [SerializeField] bool m_IsOn;
@@ -98,15 +94,15 @@ public partial class Toggle : Selectable, IPointerClickHandler
     }
 }
 
-public partial class Slider : Selectable { }
-public partial class Scrollbar : Selectable { }
+public partial class Slider : UIBehaviour { }
+public partial class Scrollbar : UIBehaviour { }
 
-public partial class InputField : Selectable
+public partial class InputField : UIBehaviour
 {
     [Serializable] public partial class OnChangeEvent : UnityEvent<string> { }
     [SerializeField] string m_Text = "";
     [SerializeField] OnChangeEvent m_OnValueChanged = new();
-    public OnChangeEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
+    public OnChangeEvent onValueChanged => m_OnValueChanged;
     public string text
     {
         get => m_Text;
@@ -119,16 +115,12 @@ public partial class ScrollRect : UIBehaviour
     [Serializable] public partial class ScrollRectEvent : UnityEvent<Vector2> { }
     [SerializeField] RectTransform m_Content;
     [SerializeField] RectTransform m_Viewport;
-    [SerializeField] bool m_Horizontal = true;
-    [SerializeField] bool m_Vertical = true;
     [SerializeField] ScrollRectEvent m_OnValueChanged = new();
     Vector2 normalized = new Vector2(0, 1);
 
     public RectTransform content { get => m_Content; set => m_Content = value; }
     public RectTransform viewport { get => m_Viewport; set => m_Viewport = value; }
-    public bool horizontal { get => m_Horizontal; set => m_Horizontal = value; }
-    public bool vertical { get => m_Vertical; set => m_Vertical = value; }
-    public ScrollRectEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
+    public ScrollRectEvent onValueChanged => m_OnValueChanged;
 
     // (0, 1) is the top left. A change moves the content over the part that the viewport hides
     // (sizes from sizeDelta) and raises onValueChanged.
@@ -153,17 +145,7 @@ public partial class ScrollRect : UIBehaviour
     RectTransform rectTransform => transform as RectTransform;
 }
 
-public abstract partial class LayoutGroup : UIBehaviour { }
-
-public partial class GridLayoutGroup : LayoutGroup
-{
-    [SerializeField] Vector2 m_CellSize = new Vector2(100, 100);
-    [SerializeField] Vector2 m_Spacing;
-    [SerializeField] int m_ConstraintCount = 2;
-    public Vector2 cellSize { get => m_CellSize; set => m_CellSize = value; }
-    public Vector2 spacing { get => m_Spacing; set => m_Spacing = value; }
-    public int constraintCount { get => m_ConstraintCount; set => m_ConstraintCount = value; }
-}
+public partial class GridLayoutGroup : UIBehaviour { }
 
 public partial class ContentSizeFitter : UIBehaviour { }
 public partial class LayoutElement : UIBehaviour { }
@@ -171,8 +153,6 @@ public partial class LayoutElement : UIBehaviour { }
 public partial struct UIVertex
 {
     public Vector3 position;
-    public Color32 color;
-    public Vector2 uv0;
 }
 
 public partial class VertexHelper
@@ -180,11 +160,8 @@ public partial class VertexHelper
     readonly List<UIVertex> verts = new();
     readonly List<int> indices = new();
 
-    public int currentVertCount => verts.Count;
-    public int currentIndexCount => indices.Count;
     public void Clear() { verts.Clear(); indices.Clear(); }
-    public void AddVert(Vector3 position, Color32 color, Vector2 uv0) => verts.Add(new UIVertex { position = position, color = color, uv0 = uv0 });
-    public void AddVert(UIVertex v) => verts.Add(v);
+    public void AddVert(Vector3 position, Color32 color, Vector2 uv0) => verts.Add(new UIVertex { position = position });
     public void AddTriangle(int idx0, int idx1, int idx2) { indices.Add(idx0); indices.Add(idx1); indices.Add(idx2); }
     // Three vertices per triangle, in triangle order.
     public void GetUIVertexStream(List<UIVertex> stream)

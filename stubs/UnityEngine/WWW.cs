@@ -7,11 +7,10 @@ using System.Threading.Tasks;
 
 namespace UnityEngine;
 
-public enum ThreadPriority { Low = 0, BelowNormal = 1, Normal = 2, High = 4 }
+public enum ThreadPriority { Normal = 2 }
 
-// The background task only fills the result and then sets isDone; a coroutine that yields it
-// waits until then.
-public partial class WWW : CustomYieldInstruction, IDisposable
+// The background task fills the result, then sets isDone.
+public partial class WWW : IDisposable
 {
     static readonly HttpClient http = new();
     readonly CancellationTokenSource cancel = new();
@@ -29,10 +28,8 @@ public partial class WWW : CustomYieldInstruction, IDisposable
     public bool isDone => done;
     // Null on success; the reason on failure or a non-2xx answer.
     public string error => done ? err : null;
-    public byte[] bytes => done ? data : Array.Empty<byte>();
     public string text => done ? AssetFormats.Utf8(data) : "";
-    public ThreadPriority threadPriority { get; set; } = ThreadPriority.Normal;
-    public override bool keepWaiting => !done;
+    public ThreadPriority threadPriority { get; set; }
 
     public void Dispose() => cancel.Cancel();
 
