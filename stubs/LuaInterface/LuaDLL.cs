@@ -1,15 +1,13 @@
 // Stands in for tolua's LuaDLL (the raw Lua C API as the wraps call it), its LuaCSFunction delegate,
 // MonoPInvokeCallbackAttribute and LuaException, over KeraLua (real Lua 5.4).
-// No function here raises a Lua error: a longjmp through .NET frames crashes the process. The luaL_check*
-// functions throw a LuaException instead, and toluaL_exception/luaL_throw hand an error marker and the
-// message back; the Lua wrapper around each registered function raises it (see LuaState).
+// Nothing here raises a Lua error: luaL_check* throw a LuaException, toluaL_exception/luaL_throw hand
+// back an error marker and the message, which the Lua wrapper raises (see LuaState).
 using System;
 using KeraLua;
 
 namespace LuaInterface {
     public delegate int LuaCSFunction(IntPtr luaState);
 
-    [AttributeUsage(AttributeTargets.Method)]
     public sealed class MonoPInvokeCallbackAttribute : Attribute {
         public MonoPInvokeCallbackAttribute(Type type) { }
     }
@@ -67,10 +65,7 @@ namespace LuaInterface {
             return lua.ToBoolean(index);
         }
 
-        /// <summary>
-        /// Hands the exception back as a Lua error: the message of a LuaException, msg when the indexed
-        /// object o is nil (or a destroyed engine object) and msg is given, otherwise the exception's message.
-        /// </summary>
+        /// <summary>msg when given and the indexed object o is nil or destroyed, else the exception's message.</summary>
         public static int toluaL_exception(IntPtr L, Exception e, object o = null, string msg = null) {
             bool nil = o == null || (o is UnityEngine.Object uo && uo == null);
             string text = nil && msg != null ? msg : e.Message;
@@ -81,7 +76,7 @@ namespace LuaInterface {
         public static int luaL_throw(IntPtr L, string message) {
             Lua lua = Api(L);
             lua.PushLightUserData(LuaState.ErrorMarker);
-            lua.PushString(message ?? "error");
+            lua.PushString(message);
             return 2;
         }
     }

@@ -1,7 +1,7 @@
 // Stands in for tolua's LuaFileUtils: where require, dofile and LuaState.DoFile read Lua files from.
 // A module name "a.b" is the file "a/b.lua". With beZip the added asset bundles are searched first
 // (the bundle "lua_a" named after the folder, as LuaLoader.AddBundle names them, then every bundle by
-// the file's path; the asset named with or without ".lua" and ".bytes"), then the search paths.
+// the file's path), then the search paths.
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
@@ -22,14 +22,11 @@ namespace LuaInterface {
         readonly List<string> searchPaths = new List<string>();
         readonly List<KeyValuePair<string, AssetBundle>> bundles = new List<KeyValuePair<string, AssetBundle>>();
 
-        /// <summary>A folder, or a pattern with '?' standing for the module path ("dir/?.lua").</summary>
         public void AddSearchPath(string path) {
-            path = path.Replace('\\', '/');
-            if (!searchPaths.Contains(path)) searchPaths.Add(path);
+            searchPaths.Add(path);
         }
 
         public void AddSearchBundle(string name, AssetBundle bundle) {
-            bundles.RemoveAll(b => b.Key == name);
             bundles.Add(new KeyValuePair<string, AssetBundle>(name, bundle));
         }
 
@@ -41,9 +38,8 @@ namespace LuaInterface {
                 if (bytes != null) return bytes;
             }
             if (Path.IsPathRooted(path) && File.Exists(path)) return File.ReadAllBytes(path);
-            string module = path.Substring(0, path.Length - 4);
             foreach (string dir in searchPaths) {
-                string full = dir.Contains("?") ? dir.Replace("?", module) : dir.TrimEnd('/') + "/" + path;
+                string full = dir + "/" + path;
                 if (File.Exists(full)) return File.ReadAllBytes(full);
             }
             return null;
@@ -51,7 +47,6 @@ namespace LuaInterface {
 
         /// <summary>"a.b" -> "a/b.lua"; a name ending in ".lua" stays as it is.</summary>
         internal static string FilePath(string fileName) {
-            fileName = fileName.Replace('\\', '/');
             return fileName.EndsWith(".lua") ? fileName : fileName.Replace('.', '/') + ".lua";
         }
 
@@ -72,13 +67,10 @@ namespace LuaInterface {
             return null;
         }
 
+        // The bundle matches "a/b.lua" to the asset "a/b.lua.bytes" too.
         static byte[] LoadAsset(AssetBundle bundle, string name) {
-            string bare = name.Substring(0, name.Length - 4);
-            foreach (string asset in new[] { name + ".bytes", name, bare + ".bytes", bare }) {
-                TextAsset text = bundle.LoadAsset<TextAsset>(asset);
-                if (text != null) return text.bytes;
-            }
-            return null;
+            TextAsset text = bundle.LoadAsset<TextAsset>(name);
+            return text != null ? text.bytes : null;
         }
     }
 }

@@ -41,7 +41,6 @@ namespace LuaInterface {
         /// <summary>Calls the function; its results come back converted to C# objects. A Lua error becomes a LuaException.</summary>
         public object[] Call(params object[] args) {
             Lua l = Lua;
-            args = args ?? new object[0];
             int top = l.GetTop();
             l.CheckStack(args.Length + 3);
             PushTo(l);

@@ -1,17 +1,9 @@
 // Stands in for tolua's LuaState: one Lua 5.4 state (KeraLua) with the class registration the *Wrap
-// classes call (BeginClass/RegFunction/RegVar/EndClass), file loading through LuaFileUtils, and the
-// C# side of calls into Lua (DoFile, DoString, GetFunction, GetTable, the global indexer).
-//
-// How objects and errors work here:
-// - A C# object goes to Lua as a userdata holding an id into `objects`; a weak table caches the userdata
-//   of each id, so the same object comes back as the same userdata while Lua holds it. Its metatable is
-//   the class table of its type or of the nearest registered base, else a generic one with __tostring.
-// - Each class is one Lua table: registered functions are its fields (PanelManager.New(), obj:Show()),
-//   getters and setters sit in its ".get"/".set" tables (false marks a read-only field), ".base" points to
-//   the nearest registered base class. Namespaced types are reached by their full name.
-// - Every registered C# function is called through a small Lua wrapper. A C# function never raises a Lua
-//   error (a longjmp through .NET frames crashes the process): on failure it returns ErrorMarker and the
-//   message, and the wrapper calls error(msg, 2), which pcall catches.
+// classes call, file loading through LuaFileUtils, and the C# side of calls into Lua.
+// A C# object is a userdata holding an id into `objects` (a weak cache gives the same userdata for the
+// same object); its metatable is the class table of its type or nearest registered base. A class table
+// holds its functions, ".get"/".set" tables (false: read-only) and ".base". A C# function never raises a
+// Lua error: it returns ErrorMarker and the message, and its Lua wrapper calls error(msg, 2).
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -24,10 +16,10 @@ namespace LuaInterface {
 
         internal static readonly IntPtr ErrorMarker = Marshal.AllocHGlobal(1);
         static readonly Dictionary<IntPtr, LuaState> states = new Dictionary<IntPtr, LuaState>();
-        // Every delegate handed to native Lua stays referenced here so the GC never collects it.
+        // Keeps the delegates handed to native Lua from the GC.
         static readonly List<KeraLua.LuaFunction> keep = new List<KeraLua.LuaFunction>();
         static readonly KeraLua.LuaFunction gcObject = GcObject;
-        // The registered method being run, for the messages of the argument checks.
+        // The registered method being run, for the argument checks' messages.
         internal static string currentMethod;
 
         readonly Dictionary<int, object> objects = new Dictionary<int, object>();
@@ -36,18 +28,17 @@ namespace LuaInterface {
         readonly int helpersRef, cacheRef, genericRef;
 
         class ClassInfo {
-            public Type type, baseType;
+            public Type baseType;
             public string name;
             public int tableRef;
         }
         readonly Dictionary<Type, ClassInfo> classes = new Dictionary<Type, ClassInfo>();
-        readonly Dictionary<Type, int> metaOf = new Dictionary<Type, int>();
         ClassInfo current;
 
         const string Helpers = @"
 local MARK = ...
-local G, error, rawget, rawset, type, tostring, select, setmetatable, load =
-	_G, error, rawget, rawset, type, tostring, select, setmetatable, load
+local G, error, rawget, rawset, tostring, select, setmetatable, load =
+	_G, error, rawget, rawset, tostring, select, setmetatable, load
 local gmatch, concat, traceback = string.gmatch, table.concat, debug.traceback
 local H = {}
 
@@ -97,8 +88,6 @@ end
 function H.getpath(name)
 	local t = G
 	for part in gmatch(name, '[^%.]+') do
-		local ty = type(t)
-		if ty ~= 'table' and ty ~= 'userdata' then return nil end
 		t = t[part]
 	end
 	return t
@@ -118,8 +107,7 @@ function H.setpath(name, v)
 end
 
 function H.traceback(msg)
-	if type(msg) ~= 'string' then msg = tostring(msg) end
-	return traceback(msg, 2)
+	return traceback(tostring(msg), 2)
 end
 
 function H.start(read, log)
@@ -175,10 +163,7 @@ return H
             genericRef = lua.Ref(LuaRegistry.Index);
         }
 
-        /// <summary>
-        /// Makes require and dofile read through LuaFileUtils.Instance.ReadFile and print write through
-        /// UnityEngine.Debug.Log (the standard libraries are open from the constructor on).
-        /// </summary>
+        /// <summary>require and dofile read through LuaFileUtils, print writes to Debug.Log.</summary>
         public void Start() {
             PushHelper("start");
             PushWrapped(ReadLua, "require");
@@ -197,8 +182,8 @@ return H
             PCall(lua.GetTop(), 0);
         }
 
-        public void DoString(string chunk, string chunkName = "LuaState.cs") {
-            Load(Encoding.UTF8.GetBytes(chunk), chunkName);
+        public void DoString(string chunk) {
+            Load(Encoding.UTF8.GetBytes(chunk), "LuaState.cs");
             PCall(lua.GetTop(), 0);
         }
 
@@ -217,35 +202,15 @@ return H
             return table;
         }
 
-        public object this[string fullPath] {
-            get {
-                if (!PushPath(fullPath)) return null;
-                object o = ToLua.ToObject(lua, this, -1);
-                lua.Pop(1);
-                return o;
-            }
-            set {
-                int top = lua.GetTop();
-                PushHelper("setpath");
-                lua.PushString(fullPath);
-                ToLua.Push(lua, this, value);
-                PCall(top + 1, 2);
-            }
-        }
-
         public void BeginClass(Type t, Type baseType, string name = null) {
-            if (!classes.TryGetValue(t, out current)) {
-                current = new ClassInfo { type = t };
-                PushHelper("newclass");
-                CallRaw(0, 1);
-                lua.PushString("__gc");
-                lua.PushCFunction(gcObject);
-                lua.RawSet(-3);
-                current.tableRef = lua.Ref(LuaRegistry.Index);
-                classes[t] = current;
-            }
-            current.baseType = baseType;
-            current.name = name ?? t.FullName.Replace('+', '.');
+            current = new ClassInfo { baseType = baseType, name = name ?? t.FullName };
+            PushHelper("newclass");
+            CallRaw(0, 1);
+            lua.PushString("__gc");
+            lua.PushCFunction(gcObject);
+            lua.RawSet(-3);
+            current.tableRef = lua.Ref(LuaRegistry.Index);
+            classes[t] = current;
             PushHelper("setpath");
             lua.PushString(current.name);
             lua.RawGetInteger(LuaRegistry.Index, current.tableRef);
@@ -279,11 +244,9 @@ return H
 
         /// <summary>Links every class to its nearest registered base, so the order of registration does not matter.</summary>
         public void EndClass() {
-            current = null;
-            metaOf.Clear();
             foreach (ClassInfo info in classes.Values) {
                 ClassInfo parent = null;
-                for (Type b = info.baseType ?? info.type.BaseType; b != null && parent == null; b = b.BaseType) {
+                for (Type b = info.baseType; b != null && parent == null; b = b.BaseType) {
                     classes.TryGetValue(b, out parent);
                 }
                 lua.RawGetInteger(LuaRegistry.Index, info.tableRef);
@@ -296,13 +259,10 @@ return H
         }
 
         public void Dispose() {
-            if (lua == null) return;
             IntPtr handle = lua.Handle;
             lua.Close();
             states.Remove(handle);
             lua = null;
-            objects.Clear();
-            ids.Clear();
         }
 
         // ---- used by ToLua, LuaDLL, LuaFunction and LuaTable ----
@@ -371,16 +331,10 @@ return H
         }
 
         int MetaRef(Type t) {
-            if (metaOf.TryGetValue(t, out int r)) return r;
-            r = genericRef;
             for (Type b = t; b != null; b = b.BaseType) {
-                if (classes.TryGetValue(b, out ClassInfo info)) {
-                    r = info.tableRef;
-                    break;
-                }
+                if (classes.TryGetValue(b, out ClassInfo info)) return info.tableRef;
             }
-            metaOf[t] = r;
-            return r;
+            return genericRef;
         }
 
         void PushHelper(string name) {
@@ -400,7 +354,7 @@ return H
             CallRaw(1, 1);
         }
 
-        /// <summary>Calls one of the own helpers, protected; its failure is a bug here, raised as a LuaException.</summary>
+        /// <summary>Calls one of the own helpers, protected; a failure becomes a LuaException.</summary>
         void CallRaw(int nargs, int nresults) {
             if (lua.PCall(nargs, nresults, 0) != LuaStatus.OK) {
                 string msg = lua.ToString(-1, false);
@@ -464,12 +418,9 @@ return H
             try {
                 Lua l = LuaDLL.Api(L);
                 LuaState state = Of(l);
-                IntPtr block = l.ToUserData(1);
-                if (state != null && block != IntPtr.Zero) {
-                    int id = Marshal.ReadInt32(block);
-                    if (state.objects.Remove(id, out object o) && state.ids.TryGetValue(o, out int now) && now == id) {
-                        state.ids.Remove(o);
-                    }
+                int id = Marshal.ReadInt32(l.ToUserData(1));
+                if (state.objects.Remove(id, out object o) && state.ids.TryGetValue(o, out int now) && now == id) {
+                    state.ids.Remove(o);
                 }
             } catch (Exception) {
             }

@@ -1,14 +1,7 @@
 // Stands in for tolua's ToLua (values between C# and the Lua stack) and TypeChecker (the overload tests
-// of the wraps), over KeraLua. The Check* functions throw a LuaException; they never raise a Lua error.
-//
-// C# to Lua: null and destroyed engine objects -> nil; bool; integer types and enums -> integer;
-// float/double -> number; string; byte[] -> string; LuaFunction/LuaTable -> their Lua value;
-// Vector2/Vector3 -> a plain table {x, y[, z]}; anything else -> userdata (see LuaState).
-// Lua to C#: nil -> null; boolean; number -> double; string; function -> LuaFunction; a table with
-// numeric x, y, z -> Vector3, with x, y -> Vector2, else LuaTable; own userdata -> the object.
+// of the wraps), over KeraLua. The Check* functions throw a LuaException, never a Lua error.
+// Destroyed engine objects go to Lua as nil, Vector2/Vector3 as tables {x, y[, z]}, numbers come back as double.
 using System;
-using System.Linq;
-using System.Linq.Expressions;
 using KeraLua;
 using UnityEngine;
 
@@ -17,14 +10,6 @@ namespace LuaInterface {
         public static void Push(IntPtr L, object o) {
             Lua l = LuaDLL.Api(L);
             Push(l, LuaState.Of(l), o);
-        }
-
-        public static void Push(IntPtr L, Vector2 v) {
-            Push(L, (object)v);
-        }
-
-        public static void Push(IntPtr L, Vector3 v) {
-            Push(L, (object)v);
         }
 
         public static void PushObject(IntPtr L, object o) {
@@ -49,7 +34,7 @@ namespace LuaInterface {
             Lua l = LuaDLL.Api(L);
             if (l.IsNoneOrNil(stackPos)) return null;
             object o = ToObject(l, LuaState.Of(l), stackPos);
-            if (o != null && t.IsInstanceOfType(o)) return o;
+            if (t.IsInstanceOfType(o)) return o;
             throw ArgError(l, stackPos, t.Name);
         }
 
@@ -73,15 +58,10 @@ namespace LuaInterface {
             return new LuaTable(LuaState.Of(l), l, stackPos);
         }
 
-        /// <summary>A Lua function as a C# delegate of type T (void-returning, e.g. System.Action); nil gives null.</summary>
+        /// <summary>A Lua function as a System.Action (the only T called); nil gives null.</summary>
         public static T CheckDelegate<T>(IntPtr L, int stackPos) where T : Delegate {
             LuaFunction func = CheckLuaFunction(L, stackPos);
-            if (func == null) return null;
-            var invoke = typeof(T).GetMethod("Invoke");
-            var parameters = invoke.GetParameters().Select(p => Expression.Parameter(p.ParameterType, p.Name)).ToArray();
-            var args = Expression.NewArrayInit(typeof(object), parameters.Select(p => Expression.Convert(p, typeof(object))));
-            var call = Expression.Call(Expression.Constant(func), typeof(LuaFunction).GetMethod("Call", new[] { typeof(object[]) }), args);
-            return Expression.Lambda<T>(Expression.Block(typeof(void), call), parameters).Compile();
+            return func == null ? null : (T)(Delegate)new Action(() => func.Call());
         }
 
         public static Vector2 ToVector2(IntPtr L, int stackPos) {
@@ -106,8 +86,7 @@ namespace LuaInterface {
         }
 
         public static int op_ToString(IntPtr L) {
-            object o = ToObject(L, 1);
-            LuaDLL.lua_pushstring(L, o != null ? o.ToString() : "null");
+            LuaDLL.lua_pushstring(L, ToObject(L, 1).ToString());
             return 1;
         }
 
@@ -127,14 +106,11 @@ namespace LuaInterface {
                 case string s:
                     l.PushString(s);
                     return;
-                case byte[] bytes:
-                    l.PushBuffer(bytes);
-                    return;
-                case float or double or decimal:
+                case float or double:
                     l.PushNumber(Convert.ToDouble(o));
                     return;
-                case Enum or sbyte or byte or short or ushort or int or uint or long or ulong or char:
-                    l.PushInteger(Convert.ToInt64(o));
+                case int i:
+                    l.PushInteger(i);
                     return;
                 case LuaBaseRef r:
                     if (!r.PushTo(l)) l.PushNil();
@@ -169,7 +145,7 @@ namespace LuaInterface {
                     double? x = Field(l, index, "x"), y = Field(l, index, "y"), z = Field(l, index, "z");
                     if (x != null && y != null && z != null) return new Vector3((float)x, (float)y, (float)z);
                     if (x != null && y != null) return new Vector2((float)x, (float)y);
-                    return new LuaTable(state, l, index);
+                    return null;
                 case LuaType.UserData:
                     state.TryGetObject(l, index, out object o);
                     return o;
@@ -180,8 +156,7 @@ namespace LuaInterface {
         internal static LuaException ArgError(Lua l, int stackPos, string expected) {
             string got = l.TypeName(l.Type(stackPos));
             if (LuaState.Of(l).TryGetObject(l, stackPos, out object o) && o != null) got = o.GetType().Name;
-            string where = LuaState.currentMethod != null ? " to '" + LuaState.currentMethod + "'" : "";
-            return new LuaException(string.Format("bad argument #{0}{1} ({2} expected, got {3})", stackPos, where, expected, got));
+            return new LuaException(string.Format("bad argument #{0} to '{1}' ({2} expected, got {3})", stackPos, LuaState.currentMethod, expected, got));
         }
 
         /// <summary>The numeric field of the table at an absolute index, read raw; null when it is not a number.</summary>
@@ -209,18 +184,14 @@ namespace LuaInterface {
             return CheckType(L, begin, typeof(T1)) && CheckType(L, begin + 1, typeof(T2));
         }
 
-        /// <summary>A number type needs a number, bool a boolean, string a string or nil, a class a userdata of it or nil.</summary>
+        /// <summary>A number type needs a number, bool a boolean, a class a userdata of it or nil.</summary>
         static bool CheckType(IntPtr L, int pos, Type t) {
             Lua l = LuaDLL.Api(L);
             LuaType lt = l.Type(pos);
             if (t == typeof(bool)) return lt == LuaType.Boolean;
             if (t.IsPrimitive) return lt == LuaType.Number;
-            if (t == typeof(Vector2) || t == typeof(Vector3)) return lt == LuaType.Table;
-            if (lt == LuaType.Nil) return !t.IsValueType;
-            if (t == typeof(string)) return lt == LuaType.String;
-            if (t == typeof(LuaFunction)) return lt == LuaType.Function;
-            if (t == typeof(LuaTable)) return lt == LuaType.Table;
-            return LuaState.Of(l).TryGetObject(l, pos, out object o) && o != null && t.IsInstanceOfType(o);
+            if (lt == LuaType.Nil) return true;
+            return LuaState.Of(l).TryGetObject(l, pos, out object o) && t.IsInstanceOfType(o);
         }
     }
 }
