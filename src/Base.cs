@@ -2,6 +2,3 @@ using UnityEngine;
 
 public class Base : MonoBehaviour {
 }
-
-public class Manager : Base {
-}

@@ -4,21 +4,18 @@ using LuaFramework;
 using UnityEngine;
 
 /// <summary>
-/// A message sent through the facade: its name and the body handed to the command.
+/// A message sent through the facade: the body handed to the command.
 /// </summary>
 public interface IMessage {
-    string Name { get; }
-    object Body { get; set; }
+    object Body { get; }
 }
 
 public class Message : IMessage {
-    public Message(string name, object body) {
-        Name = name;
+    public Message(object body) {
         Body = body;
     }
 
-    public string Name { get; private set; }
-    public object Body { get; set; }
+    public object Body { get; private set; }
 }
 
 /// <summary>
@@ -59,7 +56,7 @@ public class Facade {
         Type commandType;
         if (!commands.TryGetValue(message, out commandType)) return;
         ControllerCommand command = (ControllerCommand)Activator.CreateInstance(commandType);
-        command.Execute(new Message(message, body));
+        command.Execute(new Message(body));
     }
 
     public T AddManager<T>(string typeName) where T : Component {

@@ -13,6 +13,3 @@ public class Singleton<T> where T : class, new() {
         }
     }
 }
-
-public class GuideManager : Singleton<GuideManager> {
-}

@@ -9,7 +9,6 @@ public class TimerManager : MonoBehaviour {
     public static TimerManager ins;
 
     private class Timer {
-        public object owner;
         public int frames;
         public int left;
         public Action callback;
@@ -22,7 +21,7 @@ public class TimerManager : MonoBehaviour {
     }
 
     public void AddTimer(object owner, string key, int frames, Action callback) {
-        timers[key] = new Timer { owner = owner, frames = frames, left = frames, callback = callback };
+        timers[key] = new Timer { frames = frames, left = frames, callback = callback };
     }
 
     public void RemoveTimer(string key) {

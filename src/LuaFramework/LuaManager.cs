@@ -49,20 +49,4 @@ namespace LuaFramework {
             lua.Dispose();
         }
     }
-
-    public class GameManager : Manager {
-        /// <summary>
-        /// True once Lua runs; the SDK callbacks reach Lua only then.
-        /// </summary>
-        public static bool initialize = false;
-    }
-
-    public class ThreadManager : Manager {
-    }
-
-    public class ObjectPoolManager : Manager {
-    }
-
-    public class AppView : MonoBehaviour {
-    }
 }

@@ -1,0 +1,2 @@
+public class GuideManager : Singleton<GuideManager> {
+}

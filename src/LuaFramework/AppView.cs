@@ -1,0 +1,6 @@
+using UnityEngine;
+
+namespace LuaFramework {
+    public class AppView : MonoBehaviour {
+    }
+}
