@@ -25,6 +25,7 @@ static class TestProgram
         if (!started)
         {
             started = true;
+            AppDomain.CurrentDomain.ProcessExit += (sender, e) => Directory.Delete(Persistent, true);
             Application.dataPath = Src;
             Application.persistentDataPath = Persistent;
             Application.LogCallback onLog = (text, stack, type) => StartLog.Add(text);
