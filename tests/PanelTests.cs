@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.IO;
-using System.IO.Compression;
 using FrameWork;
 using LuaFramework;
 using UnityEngine;
@@ -37,24 +36,13 @@ end";
         return lua;
     }
 
-    // A bundle in the stand-in's format: a zip archive, one entry per asset.
-    static void Bundle(string name, string entry, string content)
-    {
-        string path = Util.DataPath + name;
-        Directory.CreateDirectory(Path.GetDirectoryName(path));
-        File.Delete(path);
-        using ZipArchive zip = ZipFile.Open(path, ZipArchiveMode.Create);
-        using StreamWriter writer = new StreamWriter(zip.CreateEntry(entry).Open());
-        writer.Write(content);
-    }
-
     [Fact]
     public void LuaCreatesAndClosesAPanelAndItsBundleIsReleased()
     {
         LuaManager lua = Run();
-        Bundle("bagpanel.assetbundle", "Panels/BagPanel.prefab", "{\"name\": \"BagPanel\", \"components\": [\"UnityEngine.UI.Image\"]}");
-        Bundle("common.assetbundle", "shared.txt", "shared");
-        Bundle("StreamingAssets", "AssetBundleManifest.asset", "{\"bundles\": [{\"name\": \"bagpanel.assetbundle\", \"dependencies\": [\"common.assetbundle\"]}]}");
+        TestProgram.Bundle("bagpanel.assetbundle", "Panels/BagPanel.prefab", "{\"name\": \"BagPanel\", \"components\": [\"UnityEngine.UI.Image\"]}");
+        TestProgram.Bundle("common.assetbundle", "shared.txt", "shared");
+        TestProgram.Bundle("StreamingAssets", "AssetBundleManifest.asset", "{\"bundles\": [{\"name\": \"bagpanel.assetbundle\", \"dependencies\": [\"common.assetbundle\"]}]}");
         var errors = new List<string>();
         Application.LogCallback onLog = (text, stack, type) => { if (type == LogType.Error) errors.Add(text); };
         Application.logMessageReceived += onLog;
@@ -94,7 +82,7 @@ end";
     public void LuaLoadsPrefabsFontsIconsAndResources()
     {
         LuaManager lua = Run();
-        Bundle("items/sword.assetbundle", "Sword.prefab", "{\"name\": \"Sword\", \"children\": [{\"name\": \"Blade\"}]}");
+        TestProgram.Bundle("items/sword.assetbundle", "Sword.prefab", "{\"name\": \"Sword\", \"children\": [{\"name\": \"Blade\"}]}");
         Image image = new GameObject("Bag").AddComponent<Image>();
         Text text = new GameObject("Label").AddComponent<Text>();
         string dataPath = Application.dataPath;

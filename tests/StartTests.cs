@@ -12,6 +12,9 @@ public class StartTests
         Assert.NotNull(lua);
         Assert.True(GameManager.initialize);
         Assert.Contains("Main.lua: game started", TestProgram.StartLog);
+        // The panel Main opens reaches Lua's Awake, then the callback and Start.
+        Assert.Equal(new[] { "BarPanel.Awake\tBarPanel (UnityEngine.GameObject)", "BarPanel callback", "BarPanel.Start" },
+            TestProgram.StartLog.Where(s => s.StartsWith("BarPanel")));
         GameObject gm = GameObject.Find(ManagerName.Game);
         string[] expected = { "Main", "AppView", "TimerManager", "CoroutineManager", "GameNetManager", "SDKManager",
             "LuaManager", "SoundManager", "ThreadManager", "ObjectPoolManager", "GameManager" };

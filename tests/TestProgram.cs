@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using LuaFramework;
@@ -11,7 +12,8 @@ using Xunit;
 
 /// <summary>
 /// Starts the program once for all tests, as the example does: the data path is src/, the scene
-/// object "GameManager" gets Main, and frames run.
+/// object "GameManager" gets Main, and frames run. A lua/ bundle wraps Main.lua's Main so that it
+/// opens BarPanel, as a game's Main opens its first panel.
 /// </summary>
 static class TestProgram
 {
@@ -30,8 +32,15 @@ static class TestProgram
             Application.persistentDataPath = Persistent;
             Application.LogCallback onLog = (text, stack, type) => StartLog.Add(text);
             Application.logMessageReceived += onLog;
+            Bundle("barpanel.assetbundle", "BarPanel.prefab", "{\"name\": \"BarPanel\"}");
+            Bundle("lua/lua" + AppConst.ExtName, "Main.lua.bytes", File.ReadAllText(Src + "/LuaFramework/Lua/Main.lua") + @"
+BarPanel = {}
+function BarPanel.Awake(go) print('BarPanel.Awake', go) end
+function BarPanel.Start() print('BarPanel.Start') end
+local main = Main
+function Main() main() LuaFramework.PanelManager.New():CreatePanel('BarPanel', function(go) print('BarPanel callback') end) end");
             new GameObject(ManagerName.Game).AddComponent<Main>();
-            EngineLoop.RunFrame();
+            Frames(3);
             Application.logMessageReceived -= onLog;
         }
         return AppFacade.Instance.GetManager<LuaManager>(ManagerName.Lua);
@@ -40,6 +49,17 @@ static class TestProgram
     public static void Frames(int count)
     {
         for (int i = 0; i < count; i++) EngineLoop.RunFrame();
+    }
+
+    // A bundle in the stand-in's format: a zip archive, one entry per asset.
+    public static void Bundle(string name, string entry, string content)
+    {
+        string path = Util.DataPath + name;
+        Directory.CreateDirectory(Path.GetDirectoryName(path));
+        File.Delete(path);
+        using ZipArchive zip = ZipFile.Open(path, ZipArchiveMode.Create);
+        using StreamWriter writer = new StreamWriter(zip.CreateEntry(entry).Open());
+        writer.Write(content);
     }
 
     /// <summary>Swaps the facade singleton, so a test can start a second program beside the first.</summary>

@@ -19,6 +19,12 @@ namespace LuaFramework {
                 AddBundles();
             }
             lua.AddSearchPath(AppConst.FrameworkRoot + "/Lua");
+        }
+
+        /// <summary>
+        /// Main.lua runs once the facade keeps this manager, so Util.CallMethod reaches Lua from Main.
+        /// </summary>
+        void Start() {
             DoFile("Main.lua");
             CallFunction("Main");
             GameManager.initialize = true;
