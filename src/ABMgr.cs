@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using LuaFramework;
 using UnityEngine;
 
@@ -26,42 +27,51 @@ namespace FrameWork {
         private Dictionary<string, AssetBundleWrapper> bundles = new Dictionary<string, AssetBundleWrapper>();
 
         /// <summary>
-        /// Loads the bundle at path once and keeps it.
+        /// Loads the bundle at path once and keeps it; a wrapper that holds no bundle reads the file
+        /// again once it is there.
         /// </summary>
         public AssetBundleWrapper GetAB(string path) {
             AssetBundleWrapper wrapper;
             if (!bundles.TryGetValue(path, out wrapper)) {
                 wrapper = new AssetBundleWrapper();
-                string file = Util.DataPath + path;
-                if (File.Exists(file)) {
-                    wrapper.asset = AssetBundle.LoadFromFile(file);
-                }
                 bundles[path] = wrapper;
+            }
+            string file = Util.DataPath + path;
+            if (wrapper.asset == null && File.Exists(file)) {
+                wrapper.asset = AssetBundle.LoadFromFile(file);
             }
             return wrapper;
         }
 
         /// <summary>
-        /// One more panel uses the bundle at path.
+        /// One more panel uses the bundle at path and the dependencies the manifest names for it.
         /// </summary>
         public void AddRef(string path) {
-            GetAB(path).refCount++;
+            foreach (string counted in WithDependencies(path)) {
+                GetAB(counted).refCount++;
+            }
         }
 
         /// <summary>
-        /// One panel less uses the bundle at path; when none does, it is unloaded and dropped, so
-        /// the next GetAB loads the file again.
+        /// One panel less uses the bundle at path and its dependencies; a bundle that none uses is
+        /// unloaded and dropped, so the next GetAB loads the file again.
         /// </summary>
         public void Release(string path) {
-            AssetBundleWrapper wrapper;
-            if (!bundles.TryGetValue(path, out wrapper)) return;
-            wrapper.refCount--;
-            if (wrapper.refCount > 0) return;
-            if (wrapper.asset != null) {
-                wrapper.asset.Unload(false);
-                wrapper.asset = null;
+            foreach (string counted in WithDependencies(path)) {
+                AssetBundleWrapper wrapper;
+                if (!bundles.TryGetValue(counted, out wrapper)) continue;
+                wrapper.refCount--;
+                if (wrapper.refCount > 0) continue;
+                if (wrapper.asset != null) {
+                    wrapper.asset.Unload(false);
+                    wrapper.asset = null;
+                }
+                bundles.Remove(counted);
             }
-            bundles.Remove(path);
+        }
+
+        private IEnumerable<string> WithDependencies(string path) {
+            return manifest != null ? manifest.GetAllDependencies(path).Append(path) : new[] { path };
         }
     }
 }

@@ -16,6 +16,7 @@ BagPanel = {}
 function BagPanel.Awake(go) note('Awake') end
 function BagPanel.Start() note('Start') end
 function BagPanel.OnDestroy() note('OnDestroy') end
+ShopPanel = { Awake = function(go) note('ShopPanel.Awake') end }
 function PT.manifest() pm:LoadManifest(function() note('manifest') end) end
 function PT.create(name) pm:CreatePanel(name, function(go) PT.got = go note('callback') end) end
 function PT.close(name) pm:ClosePanel(name) end
@@ -42,7 +43,11 @@ end";
         LuaManager lua = Run();
         TestProgram.Bundle("bagpanel.assetbundle", "Panels/BagPanel.prefab", "{\"name\": \"BagPanel\", \"components\": [\"UnityEngine.UI.Image\"]}");
         TestProgram.Bundle("common.assetbundle", "shared.txt", "shared");
-        TestProgram.Bundle("StreamingAssets", "AssetBundleManifest.asset", "{\"bundles\": [{\"name\": \"bagpanel.assetbundle\", \"dependencies\": [\"common.assetbundle\"]}]}");
+        TestProgram.Bundle("StreamingAssets", "AssetBundleManifest.asset", "{\"bundles\": [{\"name\": \"bagpanel.assetbundle\", \"dependencies\": [\"common.assetbundle\"]}, " +
+            "{\"name\": \"shoppanel.assetbundle\", \"dependencies\": [\"shared/atlas.assetbundle\"]}, " +
+            "{\"name\": \"mailpanel.assetbundle\", \"dependencies\": [\"shared/atlas.assetbundle\", \"shoppanel.assetbundle\"]}]}");
+        TestProgram.Bundle("shared/atlas.assetbundle", "atlas.txt", "atlas");
+        TestProgram.Bundle("mailpanel.assetbundle", "MailPanel.prefab", "{\"name\": \"MailPanel\"}");
         var errors = new List<string>();
         Application.LogCallback onLog = (text, stack, type) => { if (type == LogType.Error) errors.Add(text); };
         Application.logMessageReceived += onLog;
@@ -70,6 +75,22 @@ end";
             Assert.Contains(errors, e => e.Contains("ShopPanel"));
             Assert.Null(GameObject.Find("ShopPanel"));
             Assert.Equal("manifest,Awake,callback,Start,OnDestroy", lua.CallFunction("PT.result")[0]);
+
+            // Written after that failed try, the bundle opens on the next CreatePanel.
+            TestProgram.Bundle("shoppanel.assetbundle", "ShopPanel.prefab", "{\"name\": \"ShopPanel\"}");
+            lua.CallFunction("PT.create", "ShopPanel");
+            lua.CallFunction("PT.create", "MailPanel");
+            Assert.EndsWith("OnDestroy,ShopPanel.Awake,callback,callback", (string)lua.CallFunction("PT.result")[0]);
+            // MailPanel needs shared/atlas and ShopPanel's own bundle: both stay until it closes too.
+            AssetBundleWrapper atlas = ABMgr.ins.GetAB("shared/atlas.assetbundle"), shop = ABMgr.ins.GetAB("shoppanel.assetbundle");
+            lua.CallFunction("PT.close", "ShopPanel");
+            TestProgram.Frames(1);
+            Assert.NotNull(atlas.asset);
+            Assert.NotNull(shop.asset);
+            lua.CallFunction("PT.close", "MailPanel");
+            TestProgram.Frames(1);
+            Assert.Null(atlas.asset);
+            Assert.Null(shop.asset);
         }
         finally
         {
