@@ -21,6 +21,7 @@ public class DownLoadFileHttps {
     private bool _isLoadNextAuto;
     private string _fullUrl;
     private WWW _wwwObject = null;
+    private Coroutine _loader;
     private readonly string _timerKey = "HttPTimer" + System.Guid.NewGuid();
 
     public DownLoadFileHttps(string _url,  string _fileName,LoadHttpsOverCallback callBack_, float timeOut_ = 0, bool isLoadNextAuto_ = true) {
@@ -47,7 +48,7 @@ public class DownLoadFileHttps {
         TimerManager.ins.AddTimer(this, _timerKey, 180, onTimeOutLoadHandler);
         _fullUrl = _url + _fileName;
 
-        CoroutineManager.ins.StartLoader(beginLoad(_fullUrl));
+        _loader = CoroutineManager.ins.StartLoader(beginLoad(_fullUrl));
     }
 
     private void removeFrame() {
@@ -61,7 +62,7 @@ public class DownLoadFileHttps {
         // nothing.
         if (_resultContent == string.Empty) {
             if (_wwwObject != null) { _wwwObject.Dispose(); _wwwObject = null; errorHandler(_url); }
-            CoroutineManager.ins.StopCoroutineEx("beginLoad");
+            CoroutineManager.ins.StopCoroutine(_loader);
         }
     }
 
@@ -84,7 +85,7 @@ public class DownLoadFileHttps {
             errorHandler(_url);
         }
 
-        CoroutineManager.ins.StopCoroutineEx("beginLoad");
+        CoroutineManager.ins.StopCoroutine(_loader);
     }
 
     //延迟回调成功

@@ -25,7 +25,7 @@ public class DownloadTests
     }
 
     [Fact]
-    public void DownloadsCallBackContentOrFailureAndTimeOutEachAfter180Frames()
+    public void DownloadsInFlightTogetherEachGetTheirOwnAnswerOrTimeOutAfter180Frames()
     {
         TestProgram.Start();
         // A listener that never accepts: the connection opens, no answer ever comes.
@@ -47,31 +47,35 @@ public class DownloadTests
                 {
                     HttpListenerContext ctx;
                     try { ctx = server.GetContext(); } catch (Exception) { return; }
-                    ctx.Response.StatusCode = ctx.Request.Url.AbsolutePath == "/Version.txt" ? 200 : 404;
-                    ctx.Response.OutputStream.Write(Encoding.UTF8.GetBytes("v=1"));
-                    ctx.Response.Close();
+                    ThreadPool.QueueUserWorkItem(_ =>
+                    {
+                        string path = ctx.Request.Url.AbsolutePath;
+                        if (path == "/slow.txt") Thread.Sleep(1000);
+                        ctx.Response.StatusCode = path == "/none.txt" ? 404 : 200;
+                        ctx.Response.OutputStream.Write(Encoding.UTF8.GetBytes("v=1"));
+                        ctx.Response.Close();
+                    });
                 }
             }) { IsBackground = true }.Start();
 
-            // One at a time: a finished load stops every running beginLoad coroutine.
-            var missing = Load(ok, "none.txt");
-            FramesUntil(() => missing.Count > 0);
-            Assert.Equal(("", false, ok), (missing[0].content, missing[0].ok, missing[0].url));
-
-            // A load that finishes while one waits leaves the other's timeout running.
             int start = Time.frameCount;
             var first = Load(never, "a.txt");
-            var found = Load(ok, "Version.txt");
-            FramesUntil(() => found.Count > 0);
-            Assert.Equal(("v=1", true, ok), (found[0].content, found[0].ok, found[0].url));
+            var fast = Load(ok, "Version.txt");
+            var slow = Load(ok, "slow.txt");
+            var missing = Load(ok, "none.txt");
+            FramesUntil(() => slow.Count > 0);
+            Assert.Equal(("v=1", true, ok), (fast[0].content, fast[0].ok, fast[0].url));
+            Assert.Equal(("v=1", true, ok), (slow[0].content, slow[0].ok, slow[0].url));
+            Assert.Equal(("", false, ok), (missing[0].content, missing[0].ok, missing[0].url));
 
-            int secondStart = Time.frameCount;
-            var second = Load(never, "b.txt");
-            TestProgram.Frames(start + 180 - Time.frameCount);
+            // A download still in flight when another times out goes on.
+            TestProgram.Frames(start + 179 - Time.frameCount);
+            var late = Load(ok, "slow.txt");
+            TestProgram.Frames(1);
+            FramesUntil(() => late.Count > 0);
+            Assert.Equal(("v=1", true, ok), (late[0].content, late[0].ok, late[0].url));
             Assert.Equal(("", false, never, start + 180), Assert.Single(first));
-            TestProgram.Frames(secondStart + 180 - Time.frameCount);
-            Assert.Equal(("", false, never, secondStart + 180), Assert.Single(second));
-            Assert.Equal(2, found.Count + missing.Count);
+            Assert.Equal(3, fast.Count + slow.Count + missing.Count);
         }
         finally
         {
