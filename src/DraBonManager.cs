@@ -25,10 +25,18 @@ public class DraBonManager : Singleton<DraBonManager> {
 		LoadMons(dataName);
 	}
 
+	/// <summary>
+	/// Loads the effect armatures of "dbres/&lt;dataName&gt;.assetbundle" through LoadMons.
+	/// </summary>
 	public void LoadEffectData(string dataName, bool isUgui = false) {
+		LoadMons(dataName);
 	}
 
+	/// <summary>
+	/// Loads the bone effect armatures of "dbres/boneeffect.assetbundle" through LoadMons.
+	/// </summary>
 	public void LoadBoneEffectData(bool isUgui = false) {
+		LoadMons("boneeffect");
 	}
 
 	/// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.IO.Compression;
 using DragonBones;
 using LuaFramework;
 using LuaInterface;
@@ -28,10 +27,7 @@ public class DragonBonesTests : IDisposable
     {
         Application.persistentDataPath = temp;
         Application.dataPath = temp;
-        Directory.CreateDirectory(Util.DataPath + "dbres");
-        using (ZipArchive zip = ZipFile.Open(Util.DataPath + "dbres/" + res + ".assetbundle", ZipArchiveMode.Create))
-        using (var w = new StreamWriter(zip.CreateEntry("Assets/DragonBones/units.asset").Open()))
-            w.Write(Data.Replace('\'', '"'));
+        TestProgram.Bundle("dbres/" + res + ".assetbundle", "Assets/DragonBones/units.asset", Data.Replace('\'', '"'));
         Directory.CreateDirectory(temp + "/Resources/p/Prefabs");
         File.WriteAllText(temp + "/Resources/p/Prefabs/hit.prefab", "{\"name\": \"hit\", \"components\": [\"UnityEngine.ParticleSystem\"]}");
     }
@@ -79,13 +75,18 @@ public class DragonBonesTests : IDisposable
     [Fact]
     public void SlotEffectsPlayOnceOrFlyOneSecondThenGo()
     {
+        foreach (string name in new[] { "ember", "bonefx" })
+            TestProgram.Bundle("dbres/" + (name == "ember" ? "embers" : "boneeffect") + ".assetbundle", name + ".asset",
+                "{\"armatures\": [{\"name\": \"" + name + "\", \"animations\": [{\"name\": \"idle\", \"duration\": 0.5}]}]}");
         db.LoadMons(res);
+        db.LoadEffectData("embers");
+        db.LoadBoneEffectData();
         UnityArmatureComponent uac = Hero(new Vector3(10, 0, 5));
         db.ReplaceSlot(uac, "hand", "holder");
         Slot fx = uac.armature.GetSlot("hand").childArmature.GetSlot("fx");
         foreach (bool independent in new[] { false, true })
         {
-            Armature effect = db.ReplaceSlotEffect(uac, "hand", "fx", "spark", independent);
+            Armature effect = db.ReplaceSlotEffect(uac, "hand", "fx", "ember", independent);
             GameObject shown = (GameObject)effect.display;
             made.Add(shown);
             if (independent) Near(new Vector3(9, 4, 0), shown.transform.position);
@@ -97,7 +98,7 @@ public class DragonBonesTests : IDisposable
             Assert.False(shown.activeSelf);
         }
 
-        db.BuildTweenArmature(uac, "hand", "fx", "spark", new Vector3(-1, 4, 0));
+        db.BuildTweenArmature(uac, "hand", "fx", "bonefx", new Vector3(-1, 4, 0));
         Transform orb = ((GameObject)fx.childArmature.display).transform;
         Seconds(0.5f);
         Near(new Vector3(4, 4, 0), orb.position);
