@@ -1,9 +1,10 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 
 /// <summary>
-/// Keeps one HToggle on at a time. Its toggles are the HToggles below it that name it as their
-/// group; a toggle's index is its place among them.
+/// Keeps one HToggle on at a time. Its toggles are the HToggles that name it as their group,
+/// wherever they stand; a toggle's index is its place among them, in the order they joined.
 /// </summary>
 public class HToggleGroup : MonoBehaviour {
     /// <summary>
@@ -11,6 +12,7 @@ public class HToggleGroup : MonoBehaviour {
     /// </summary>
     public bool enableBack;
     public UnityEvent<int, GameObject> onValueChanged = new UnityEvent<int, GameObject>();
+    internal readonly List<HToggle> toggles = new List<HToggle>();
 
     /// <summary>
     /// Turns the other toggles off and reports the newly selected one.
@@ -18,8 +20,8 @@ public class HToggleGroup : MonoBehaviour {
     public void NotifyToggleOn(HToggle toggle) {
         int index = -1;
         int i = 0;
-        foreach (HToggle t in GetComponentsInChildren<HToggle>(true)) {
-            if (t.group != this) continue;
+        toggles.RemoveAll(t => t == null);
+        foreach (HToggle t in toggles) {
             if (t == toggle) {
                 index = i;
             } else {

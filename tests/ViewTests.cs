@@ -142,25 +142,28 @@ end";
     {
         LuaFunction[] f = Funcs("tabs");
         var root = new GameObject("ViewTestTabs");
-        GameObject tabs = Child(root, "Tabs");
-        GameObject[] tab = { Child(tabs, "Tab0"), Child(tabs, "Tab1") };
+        GameObject tabs = Child(root, "Tabs"), tabGroup = Child(root, "TabGroup");
+        GameObject[] tab = { Child(tabs, "Tab0"), Child(tabs, "Tab1"), Child(tabs, "Tab2") };
         foreach (GameObject t in tab)
         {
             Child(t, "Checkmark", typeof(Image));
             Child(t, "Label", typeof(Text), typeof(Shadow));
         }
         var view = root.AddComponent<LuaBehaviour>();
-        view.AddHToggleClick(tabs, f[0]);
-        foreach (GameObject t in tab) view.AddHToggle(t, tabs, "Checkmark", "Label");
+        view.AddHToggleClick(tabGroup, f[0]);
+        // The group stands beside the tabs: it knows them by the order they joined.
+        foreach (GameObject t in tab) view.AddHToggle(t, tabGroup, "Checkmark", "Label");
         Click(tab[1]);
         Assert.Equal(new object[] { 1.0, tab[1] }, Called("tabs"));
+        Click(tab[2]);
+        Assert.Equal(new object[] { 2.0, tab[2] }, Called("tabs"));
         Click(tab[0]);
         Click(tab[0]);
         Assert.Equal(new object[] { 0.0, tab[0] }, Called("tabs"));
         Assert.Null(Called("tabs"));
         Image[] marks = tabs.GetComponentsInChildren<Image>();
         Text[] labels = tabs.GetComponentsInChildren<Text>();
-        Assert.True(marks[0].enabled && !marks[1].enabled);
+        Assert.True(marks[0].enabled && !marks[1].enabled && !marks[2].enabled);
         Assert.Equal(Color.white, labels[0].color);
         Assert.Equal(new Color(186 / 255f, 215 / 255f, 1f), labels[1].color);
 
