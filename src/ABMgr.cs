@@ -70,7 +70,10 @@ namespace FrameWork {
             }
         }
 
-        private IEnumerable<string> WithDependencies(string path) {
+        /// <summary>
+        /// The dependencies the manifest names for the bundle at path, then path itself.
+        /// </summary>
+        public IEnumerable<string> WithDependencies(string path) {
             return manifest != null ? manifest.GetAllDependencies(path).Append(path) : new[] { path };
         }
     }

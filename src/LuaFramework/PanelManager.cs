@@ -129,11 +129,8 @@ namespace LuaFramework {
         /// Loads the bundle's dependencies named by the manifest, then the bundle.
         /// </summary>
         private AssetBundle LoadBundle(string abName) {
-            AssetBundleManifest manifest = ABMgr.ins.manifest;
-            if (manifest != null) {
-                foreach (string dependency in manifest.GetAllDependencies(abName)) {
-                    ABMgr.ins.GetAB(dependency);
-                }
+            foreach (string path in ABMgr.ins.WithDependencies(abName)) {
+                ABMgr.ins.GetAB(path);
             }
             return ABMgr.ins.GetAB(abName).asset;
         }
