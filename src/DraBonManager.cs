@@ -188,7 +188,8 @@ public class DraBonManager : Singleton<DraBonManager> {
 	}
 
 	/// <summary>
-	/// The listener removes itself, so a later loop cannot remove the armature a second time.
+	/// The listener removes itself, so a later loop cannot remove the armature a second time. The
+	/// armature is then disposed with its display.
 	/// </summary>
 	private void HandleEffectFinish(string type, EventObject eventObject) {
 		eventObject.armature.eventDispatcher.RemoveDBEventListener(EventObject.LOOP_COMPLETE, HandleEffectFinish);
@@ -196,6 +197,7 @@ public class DraBonManager : Singleton<DraBonManager> {
 
 		if (eventObject.armature.isIndependent)
 			UnityFactory.factory.clock.Remove(eventObject.armature);
+		eventObject.armature.Dispose();
 	}
 
 	/// <summary>
@@ -317,7 +319,8 @@ public class DraBonManager : Singleton<DraBonManager> {
 
 	/// <summary>
 	/// Throws the "weapon" armature showing the display named slotName, from the source's "weapon"
-	/// slot to the target slot. Nothing is thrown when no display has that name.
+	/// slot to the target slot. Nothing is thrown when no display has that name, and the built armature
+	/// is disposed.
 	/// </summary>
 	public void ThrowWeaponTo(UnityArmatureComponent uac, string slotName, UnityArmatureComponent to, string enemySlotName, float time = 1)
     {
@@ -345,6 +348,10 @@ public class DraBonManager : Singleton<DraBonManager> {
 		}
 
 		Armature arm = (Armature)UnityFactory.factory.BuildArmature("weapon");
+		if (arm == null)
+		{
+			return;
+		}
 		bool hasSlot = false;
 		UnitySlot slotLeft = arm.GetSlot("weapon") as UnitySlot;
 		if (slotLeft.displayListName != null && slotLeft.displayListName.Count > 0)
@@ -379,7 +386,10 @@ public class DraBonManager : Singleton<DraBonManager> {
 			}
 			);
 		}
-		
+		else
+		{
+			arm.Dispose();
+		}
 	}
 
 	public UnityArmatureComponent BuildUnityArmature(GameObject go, string armatureName, bool isUgui = false) {

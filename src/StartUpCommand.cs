@@ -10,6 +10,11 @@ public class StartUpCommand : ControllerCommand {
         // If the environment check fails, nothing is created.
         if (!Util.CheckEnvironment()) return;
         GameObject gm = GameObject.Find(ManagerName.Game);
+        // Made when the scene lacks it, as the components and managers below all go on it.
+        if (gm == null)
+        {
+            gm = new GameObject(ManagerName.Game);
+        }
         if (gm != null)
         {
             AppView tempView = gm.AddComponent<AppView>();

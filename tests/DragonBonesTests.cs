@@ -1,6 +1,8 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using DragonBones;
 using LuaFramework;
 using LuaInterface;
@@ -95,7 +97,7 @@ public class DragonBonesTests : IDisposable
             Assert.Same(effect, fx.childArmature);
             Seconds(0.2f);
             Assert.Null(fx.childArmature);
-            Assert.False(shown.activeSelf);
+            Assert.True(shown == null);
         }
 
         db.BuildTweenArmature(uac, "hand", "fx", "bonefx", new Vector3(-1, 4, 0));
@@ -113,6 +115,13 @@ public class DragonBonesTests : IDisposable
     {
         db.LoadMons(res);
         UnityArmatureComponent from = Hero(Vector3.zero), to = Hero(new Vector3(10, 0, 0));
+        // Without the weapon armature, or with no display of that name, nothing is thrown or left.
+        ((IDictionary)typeof(UnityFactory).GetField("armatures", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(UnityFactory.factory)).Remove("weapon");
+        db.ThrowWeaponTo(from, "axe", to, "body");
+        db.LoadMons(res);
+        db.ThrowWeaponTo(from, "bow", to, "body");
+        TestProgram.Frames(1);
+        Assert.Null(GameObject.Find("/weapon"));
         db.ThrowArmatureTo(from, "weapon", to, "hand", "spark");
         db.ThrowWeaponTo(from, "axe", to, "body");
         Transform spark = GameObject.Find("/spark").transform, weapon = GameObject.Find("/weapon").transform;

@@ -27,9 +27,11 @@ public class StartTests
     }
 
     [Fact]
-    public void MissingLuaSourcesLogAnErrorAndCreateNothing()
+    public void MissingLuaSourcesCreateNothingAndAMissingGameManagerIsMade()
     {
         TestProgram.Start();
+        GameObject first = GameObject.Find(ManagerName.Game);
+        (TimerManager timers, CoroutineManager coroutines) = (TimerManager.ins, CoroutineManager.ins);
         string dataPath = Application.dataPath;
         AppFacade started = TestProgram.SwapFacade(null);
         string error = null;
@@ -44,9 +46,20 @@ public class StartTests
             Assert.Contains("Main.lua", error);
             Assert.Single(other.GetComponents<MonoBehaviour>());
             Object.Destroy(other);
+
+            Application.dataPath = dataPath;
+            TestProgram.SwapFacade(null);
+            first.name = "Started";
+            AppFacade.Instance.StartUp();
+            GameObject made = GameObject.Find(ManagerName.Game);
+            Assert.NotNull(made.GetComponent<TimerManager>());
+            Assert.Same(made.GetComponent<GameManager>(), AppFacade.Instance.GetManager<GameManager>(ManagerName.Game));
+            Object.DestroyImmediate(made);
         }
         finally
         {
+            first.name = ManagerName.Game;
+            (TimerManager.ins, CoroutineManager.ins) = (timers, coroutines);
             Application.logMessageReceived -= onLog;
             Application.dataPath = dataPath;
             TestProgram.SwapFacade(started);

@@ -60,7 +60,7 @@ end";
     [Fact]
     public void ButtonsFindClickPlaySoundReplaceAndDispose()
     {
-        LuaFunction[] f = Funcs("first", "second");
+        LuaFunction[] f = Funcs("first", "second", "twin");
         var root = new GameObject("ViewTestButtons");
         GameObject panel = Child(root, "Panel"), button = Child(panel, "Button");
         var view = root.AddComponent<LuaBehaviour>();
@@ -78,6 +78,13 @@ end";
         Assert.Null(Called("first"));
         Assert.Same(button, Called("second")[0]);
         Disposed(f[0]);
+        // A button of the same name keeps its own function.
+        GameObject twin = Child(root, "Button");
+        view.GetButton("Button", f[2]);
+        Click(button);
+        Click(twin);
+        Assert.Same(button, Called("second")[0]);
+        Assert.Same(twin, Called("twin")[0]);
         view.RemoveClick(button);
         Disposed(f[1]);
         Object.DestroyImmediate(root);
@@ -86,7 +93,7 @@ end";
     [Fact]
     public void TogglesInputScrollAndTriggersReachLua()
     {
-        LuaFunction[] f = Funcs("toggle", "input", "scroll", "click", "down", "up", "drag", "endDrag", "enter");
+        LuaFunction[] f = Funcs("toggle", "input", "scroll", "click", "down", "up", "drag", "endDrag", "enter", "again", "twin");
         var root = new GameObject("ViewTestTriggers");
         GameObject toggle = Child(root, "Toggle", typeof(Toggle));
         GameObject input = Child(root, "Input", typeof(InputField));
@@ -101,6 +108,15 @@ end";
         view.GetToggle("Toggle", f[0]);
         Click(toggle);
         Assert.Same(toggle, Called("toggle")[0]);
+        // A second call replaces the first function; a toggle of the same name keeps its own.
+        GameObject twin = Child(Child(root, "Tabs"), "Toggle", typeof(Toggle));
+        Assert.NotNull(view.GetToggle("Toggle", f[9]));
+        Assert.NotNull(view.GetToggle("Tabs/Toggle", f[10]));
+        Click(toggle);
+        Click(twin);
+        Assert.Null(Called("toggle"));
+        Assert.Same(toggle, Called("again")[0]);
+        Assert.Same(twin, Called("twin")[0]);
         view.GetInputField("Input", f[1]);
         input.GetComponent<InputField>().text = "abc";
         Assert.Empty(Called("input"));
@@ -131,7 +147,7 @@ end";
         foreach (string name in new[] { "click", "down", "up", "enter" }) Assert.Same(pad, Called(name)[0]);
         Assert.Same(data, Called("drag")[0]);
         Assert.Same(data, Called("endDrag")[0]);
-        Assert.Equal(new[] { ("btn_click", 1f), ("gongnenganniu", 1f) }, AudioSource.played);
+        Assert.Equal(new[] { ("btn_click", 1f), ("btn_click", 1f), ("btn_click", 1f), ("gongnenganniu", 1f) }, AudioSource.played);
 
         Object.DestroyImmediate(root); // ClearClick
         Disposed(f);

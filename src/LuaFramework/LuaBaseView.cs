@@ -13,7 +13,7 @@ namespace LuaFramework
         /// <summary>
         /// Lua方法回调，用于管理lua方法回调
         /// </summary>
-        Dictionary<string, LuaFunction> LuaCallBack = new Dictionary<string, LuaFunction>();
+        Dictionary<object, LuaFunction> LuaCallBack = new Dictionary<object, LuaFunction>();
         /// <summary>
         /// Keys are paths relative to this object, e.g. "Panel/Button"; filled once in Awake.
         /// </summary>
@@ -158,8 +158,8 @@ namespace LuaFramework
         }
 
         /// <summary>
-        /// The name must resolve to an object. The callback is stored under the object's name, so
-        /// registering a second callback for the same name throws from Dictionary.Add.
+        /// The name must resolve to an object. The callback is stored under the object, so
+        /// registering a second callback for the same object throws from Dictionary.Add.
         /// </summary>
         public InputField GetInputField(string name, LuaFunction valueChangeFun = null)
         {
@@ -167,7 +167,7 @@ namespace LuaFramework
             InputField inputField = gameObject.GetComponent<InputField>();
             if (inputField != null && valueChangeFun != null)
             {
-                LuaCallBack.Add(gameObject.name, valueChangeFun);
+                LuaCallBack.Add(gameObject, valueChangeFun);
                 inputField.onValueChanged.AddListener((string a) => {
                     // The new text is not passed on; Lua is called with no arguments.
                     valueChangeFun.Call();
@@ -215,8 +215,7 @@ namespace LuaFramework
 
         /// <summary>
         /// Adds a Toggle if none exists before AddToggleClick reads it. The isAddToggleEffect flag
-        /// has no effect here. Exceptions, including a duplicate callback name, are logged and
-        /// return null.
+        /// has no effect here. Exceptions are logged and return null.
         /// </summary>
         public Toggle GetToggle(string name = null, LuaFunction luaFun = null, bool isAddToggleEffect = false, string audioName = "btn_click", float volume = 1000)
         {
@@ -315,8 +314,8 @@ namespace LuaFramework
             {
                 return;
             }
-            // Dictionary.Add throws if a callback is already stored under this object's name.
-            LuaCallBack.Add(go.name, luafunc);
+            // Dictionary.Add throws if a callback is already stored under this object.
+            LuaCallBack.Add(go, luafunc);
             EventTriggerListener.Get(go, "sys/gongnenganniu", 0, true).onClick = (GameObject btn) =>
             {
                 luafunc.Call<GameObject>(btn);
@@ -336,18 +335,18 @@ namespace LuaFramework
                 return;
             }
 
-            if (upLuafunc != null && !LuaCallBack.ContainsKey(go.name + "_up"))
+            if (upLuafunc != null && !LuaCallBack.ContainsKey((go, "_up")))
             {
-                LuaCallBack.Add(go.name + "_up", upLuafunc);
+                LuaCallBack.Add((go, "_up"), upLuafunc);
                 EventTriggerListener.Get(go, "sys/gongnenganniu", 0, true).onUp = (GameObject btn) =>
                 {
                     upLuafunc.Call<GameObject>(btn);
                 };
             }
 
-            if (downLuafunc != null && !LuaCallBack.ContainsKey(go.name + "_down"))
+            if (downLuafunc != null && !LuaCallBack.ContainsKey((go, "_down")))
             {
-                LuaCallBack.Add(go.name + "_down", downLuafunc);
+                LuaCallBack.Add((go, "_down"), downLuafunc);
                 EventTriggerListener.Get(go, "sys/gongnenganniu", 0, true).onDown = (GameObject btn) =>
                 {
                     downLuafunc.Call<GameObject>(btn);
@@ -356,8 +355,8 @@ namespace LuaFramework
         }
 
         /// <summary>
-        /// The keys use the suffixes "_onDrag", "_onEndDrag" and "_onEnter". There is no
-        /// ContainsKey guard, so registering the same kind twice for one name throws.
+        /// The keys pair the object with "_onDrag", "_onEndDrag" and "_onEnter". There is no
+        /// ContainsKey guard, so registering the same kind twice for one object throws.
         /// </summary>
         public void TriggerDrap(GameObject go, LuaFunction onDrag = null, LuaFunction onEndDrag = null, LuaFunction onEnter = null)
         {
@@ -368,7 +367,7 @@ namespace LuaFramework
 
             if (onDrag != null)
             {
-                LuaCallBack.Add(go.name + "_onDrag", onDrag);
+                LuaCallBack.Add((go, "_onDrag"), onDrag);
                 EventTriggerListener.Get(go, "sys/gongnenganniu", 0, true).onDrag = (UnityEngine.EventSystems.PointerEventData eventData) =>
                 {
                     onDrag.Call(eventData);
@@ -377,7 +376,7 @@ namespace LuaFramework
 
             if (onEndDrag != null)
             {
-                LuaCallBack.Add(go.name + "_onEndDrag", onEndDrag);
+                LuaCallBack.Add((go, "_onEndDrag"), onEndDrag);
                 EventTriggerListener.Get(go, "sys/gongnenganniu", 0, true).onEndDrag = (UnityEngine.EventSystems.PointerEventData eventData) =>
                 {
                     onEndDrag.Call(eventData);
@@ -386,7 +385,7 @@ namespace LuaFramework
 
             if (onEnter != null)
             {
-                LuaCallBack.Add(go.name + "_onEnter", onEnter);
+                LuaCallBack.Add((go, "_onEnter"), onEnter);
                 EventTriggerListener.Get(go, "sys/gongnenganniu", 0, true).onEnter = (GameObject obj) =>
                 {
                     onEnter.Call<GameObject>(obj);
@@ -407,7 +406,7 @@ namespace LuaFramework
             // replaces the old one.
             RemoveClick(go);
             go.GetComponent<Button>().onClick.RemoveAllListeners();
-            LuaCallBack.Add(go.name, luafunc);
+            LuaCallBack.Add(go, luafunc);
             go.GetComponent<Button>().onClick.AddListener(() => {
                 // The volume is scaled by 10, so the default 1000 becomes 10000.
                 AppFacade.Instance.GetManager<SoundManager>(ManagerName.Sound).PlayAudio(audioName, 0, volume* 10.0f);
@@ -424,9 +423,10 @@ namespace LuaFramework
             {
                 return;
             }
-            // Unlike AddClick, no earlier entry is released, so a second call for the same object
-            // name throws.
-            LuaCallBack.Add(go.name, luafunc);
+            // Like AddClick, the function and listeners of an earlier call are released first.
+            RemoveClick(go);
+            go.GetComponent<Toggle>().onValueChanged.RemoveAllListeners();
+            LuaCallBack.Add(go, luafunc);
             // This fires on every value change, both on and off, and the new value is not passed
             // to Lua.
             go.GetComponent<Toggle>().onValueChanged.AddListener((bool a) => {
@@ -441,7 +441,7 @@ namespace LuaFramework
             {
                 return;
             }
-            LuaCallBack.Add(go.name, luafunc);
+            LuaCallBack.Add(go, luafunc);
             // The first 0.2 s of scroll events is ignored. After each callback, the next 0.1 s is
             // skipped. The countdown only advances when a scroll event arrives.
             float _scrollTime = 0.2f;
@@ -469,11 +469,11 @@ namespace LuaFramework
                 return;
             }
             LuaFunction luafunc = null;
-            if (LuaCallBack.TryGetValue(go.name, out luafunc))
+            if (LuaCallBack.TryGetValue(go, out luafunc))
             {
                 luafunc.Dispose();
                 luafunc = null;
-                LuaCallBack.Remove(go.name);
+                LuaCallBack.Remove(go);
             }
         }
 
@@ -551,8 +551,8 @@ namespace LuaFramework
 
             if (luafunc != null)
             {
-                // Stored under the group's name, so registering it twice throws.
-                LuaCallBack.Add(toggleGroup.name, luafunc);
+                // Stored under the group, so registering it twice throws.
+                LuaCallBack.Add(toggleGroup, luafunc);
                 hToggleGroup.onValueChanged.AddListener((int index, GameObject obj) => {
                     AppFacade.Instance.GetManager<SoundManager>(ManagerName.Sound).PlayAudio(audioName, 0, volume * 10.0f);
                     luafunc.Call(index, obj);

@@ -116,6 +116,7 @@ namespace LuaFramework
 			screenShot.ReadPixels(new Rect(0,0,w,h),0,0);
 			screenShot.Apply();
 			byte[] bytes=screenShot.EncodeToPNG();
+			Destroy(screenShot);
 			// A fixed file name, so each screenshot overwrites the previous one.
 			string filename= Application.persistentDataPath+"/screenpirture.png";
 			System.IO.File.WriteAllBytes(filename,bytes);
