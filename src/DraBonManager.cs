@@ -86,10 +86,10 @@ public class DraBonManager : Singleton<DraBonManager> {
                 {
 					uSlot.displayIndex = i;
 					return true;
-                };
+                }
             }
         }
-		Armature childArmature = (Armature)UnityFactory.factory.BuildArmature(replaceName);
+		Armature childArmature = UnityFactory.factory.BuildArmature(replaceName);
 		if ( childArmature == null) {
 			Debug.Log("can not find armature name:" + replaceName);
 			return false;
@@ -126,7 +126,7 @@ public class DraBonManager : Singleton<DraBonManager> {
 			return null;
 		}
 
-		Armature childArmature = (Armature)UnityFactory.factory.BuildArmature(replaceName);
+		Armature childArmature = UnityFactory.factory.BuildArmature(replaceName);
 		if (childArmature == null) {
 			Debug.Log("can not find armature name:" + replaceName);
 			return null;
@@ -134,7 +134,7 @@ public class DraBonManager : Singleton<DraBonManager> {
 		// HandleEffectFinish takes the armature away after its first loop, so the effect lives for
 		// one play.
 		childArmature.eventDispatcher.AddDBEventListener(EventObject.LOOP_COMPLETE, HandleEffectFinish);
-		AnimationState aniState = childArmature.animation.Play("idle", 1);
+		childArmature.animation.Play("idle", 1);
 
 		uSlot.InvalidUpdate();
 
@@ -182,7 +182,7 @@ public class DraBonManager : Singleton<DraBonManager> {
 		Debug.Log(uac.gameObject.transform.localPosition);
 
 		ParticleSystem pSystem = Resources.Load<ParticleSystem>("p/Prefabs/" + particlePath);//创建一个特效
-		GameObject particle_system_hit = GameObject.Instantiate(pSystem.gameObject) as GameObject;//实例化特效
+		GameObject particle_system_hit = GameObject.Instantiate(pSystem.gameObject);//实例化特效
 		particle_system_hit.layer = 3;
 		particle_system_hit.transform.position = uac.gameObject.transform.localPosition + transform.localPosition;//设置发射坐标
 	}
@@ -225,7 +225,7 @@ public class DraBonManager : Singleton<DraBonManager> {
 			return;
 		}
 
-		Armature childArmature = (Armature)UnityFactory.factory.BuildArmature(replaceName);
+		Armature childArmature = UnityFactory.factory.BuildArmature(replaceName);
 		if (childArmature == null) {
 			Debug.Log("can not find armature name:" + replaceName);
 			return;
@@ -246,9 +246,9 @@ public class DraBonManager : Singleton<DraBonManager> {
 		UnityFactory.factory.clock.Add(childArmature);
 
 
-		Tweener tween = transform.DOMove(tarPos, TWEEN_TIME).OnComplete(() =>
+		transform.DOMove(tarPos, TWEEN_TIME).OnComplete(() =>
 		{
-			HandleEffectFinish2(childArmature);
+			HandleTweenFinish(childArmature);
 		}
 		);
 	}
@@ -257,7 +257,7 @@ public class DraBonManager : Singleton<DraBonManager> {
 	/// Only independent armatures are taken off the factory clock and disposed; others are only
 	/// detached from their parent.
 	/// </summary>
-	private void HandleEffectFinish2(Armature arm) {
+	private void HandleTweenFinish(Armature arm) {
 		arm.RemoveFromParent();
 
 		if (arm.isIndependent)
@@ -296,22 +296,22 @@ public class DraBonManager : Singleton<DraBonManager> {
 		}
 
 		// A missing effect armature ends the call without a message.
-		Armature arm = (Armature)UnityFactory.factory.BuildArmature(effectName);
+		Armature arm = UnityFactory.factory.BuildArmature(effectName);
 		if (arm != null)
 		{
 			AnimationState aniState = arm.animation.Play("idle", -1);
-			Vector3[] thrp = new Vector3[2] { uac.transform.localPosition + (slot.display as GameObject).transform.localPosition, to.transform.localPosition + (to_slot.display as GameObject).transform.localPosition };
+			Vector3[] throwPath = new Vector3[2] { uac.transform.localPosition + (slot.display as GameObject).transform.localPosition, to.transform.localPosition + (to_slot.display as GameObject).transform.localPosition };
 
 			GameObject gameObject = arm.display as GameObject;
-			gameObject.transform.localPosition = thrp[0];
+			gameObject.transform.localPosition = throwPath[0];
 			// The travel time equals one play of "idle", so a longer animation gives a slower
 			// throw.
-			Tweener tween = gameObject.transform.DOMove(thrp[1], aniState.totalTime);
+			Tweener tween = gameObject.transform.DOMove(throwPath[1], aniState.totalTime);
 			UnityFactory.factory.clock.Add(arm);
 			arm.isIndependent = true;
 			tween.OnComplete(() =>
 			{
-				HandleEffectFinish2(arm);
+				HandleTweenFinish(arm);
 			}
 			);
 		}
@@ -347,7 +347,7 @@ public class DraBonManager : Singleton<DraBonManager> {
 			return;
 		}
 
-		Armature arm = (Armature)UnityFactory.factory.BuildArmature("weapon");
+		Armature arm = UnityFactory.factory.BuildArmature("weapon");
 		if (arm == null)
 		{
 			return;
@@ -371,18 +371,18 @@ public class DraBonManager : Singleton<DraBonManager> {
 		{
 			AnimationState aniState = arm.animation.Play("throw", -1);
 
-			Vector3[] thrp = new Vector3[2] { uac.transform.localPosition + slot.renderDisplay.transform.localPosition, to.transform.localPosition + (to_slot.display as GameObject).transform.localPosition };
+			Vector3[] throwPath = new Vector3[2] { uac.transform.localPosition + slot.renderDisplay.transform.localPosition, to.transform.localPosition + (to_slot.display as GameObject).transform.localPosition };
 
 			GameObject gameObject = arm.display as GameObject;
-			gameObject.transform.localPosition = thrp[0];
+			gameObject.transform.localPosition = throwPath[0];
 			// The travel time equals one play of "throw".
-			Tweener tween = gameObject.transform.DOMove(thrp[1], aniState.totalTime);
+			Tweener tween = gameObject.transform.DOMove(throwPath[1], aniState.totalTime);
 		
 			UnityFactory.factory.clock.Add(arm);
 			arm.isIndependent = true;
 			tween.OnComplete(()=>
 			{
-				HandleEffectFinish2(arm);
+				HandleTweenFinish(arm);
 			}
 			);
 		}
