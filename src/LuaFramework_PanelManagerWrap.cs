@@ -39,8 +39,8 @@ public class LuaFramework_PanelManagerWrap
 	{
 		try
 		{
-			int num = LuaDLL.lua_gettop(L);
-			if (num == 0)
+			int count = LuaDLL.lua_gettop(L);
+			if (count == 0)
 			{
 				PanelManager obj = new PanelManager();
 				ToLua.PushObject(L, obj);
@@ -66,8 +66,8 @@ public class LuaFramework_PanelManagerWrap
 			ToLua.CheckArgsCount(L, 2);
 			PanelManager panelManager = (PanelManager)ToLua.CheckObject<PanelManager>(L, 1);
 			string assetPath = ToLua.CheckString(L, 2);
-			string aBName = panelManager.GetABName(assetPath);
-			LuaDLL.lua_pushstring(L, aBName);
+			string abName = panelManager.GetABName(assetPath);
+			LuaDLL.lua_pushstring(L, abName);
 			return 1;
 		}
 		catch (Exception e)
@@ -101,20 +101,20 @@ public class LuaFramework_PanelManagerWrap
 		{
 			// Overloads are chosen by argument count alone: 1 means no callback, 2 means slot 2
 			// must be a function convertible to Action.
-			int num = LuaDLL.lua_gettop(L);
-			if (num == 1)
+			int count = LuaDLL.lua_gettop(L);
+			if (count == 1)
 			{
 				PanelManager panelManager = (PanelManager)ToLua.CheckObject<PanelManager>(L, 1);
 				panelManager.LoadManifest();
 				return 0;
 			}
-			if (num == 2)
+			if (count == 2)
 			{
-				PanelManager panelManager2 = (PanelManager)ToLua.CheckObject<PanelManager>(L, 1);
+				PanelManager panelManager = (PanelManager)ToLua.CheckObject<PanelManager>(L, 1);
 				// The Lua function is wrapped as a managed delegate, so it can run after this call
 				// returns.
-				global::System.Action action = (global::System.Action)(object)ToLua.CheckDelegate<global::System.Action>(L, 2);
-				panelManager2.LoadManifest(action);
+				Action action = (Action)ToLua.CheckDelegate<Action>(L, 2);
+				panelManager.LoadManifest(action);
 				return 0;
 			}
 			return LuaDLL.luaL_throw(L, "invalid arguments to method: LuaFramework.PanelManager.LoadManifest");
@@ -149,8 +149,8 @@ public class LuaFramework_PanelManagerWrap
 		{
 			// A count of 2 loads without a parent; 3 requires slot 3 to be a Transform to parent
 			// the new object under.
-			int num = LuaDLL.lua_gettop(L);
-			if (num == 2)
+			int count = LuaDLL.lua_gettop(L);
+			if (count == 2)
 			{
 				PanelManager panelManager = (PanelManager)ToLua.CheckObject<PanelManager>(L, 1);
 				string assetPath = ToLua.CheckString(L, 2);
@@ -160,13 +160,13 @@ public class LuaFramework_PanelManagerWrap
 				ToLua.PushSealed(L, o);
 				return 1;
 			}
-			if (num == 3)
+			if (count == 3)
 			{
-				PanelManager panelManager2 = (PanelManager)ToLua.CheckObject<PanelManager>(L, 1);
-				string assetPath2 = ToLua.CheckString(L, 2);
+				PanelManager panelManager = (PanelManager)ToLua.CheckObject<PanelManager>(L, 1);
+				string assetPath = ToLua.CheckString(L, 2);
 				UnityEngine.Transform parent = (UnityEngine.Transform)ToLua.CheckObject<UnityEngine.Transform>(L, 3);
-				UnityEngine.GameObject o2 = panelManager2.LoadPrefab(assetPath2, parent);
-				ToLua.PushSealed(L, o2);
+				UnityEngine.GameObject o = panelManager.LoadPrefab(assetPath, parent);
+				ToLua.PushSealed(L, o);
 				return 1;
 			}
 			return LuaDLL.luaL_throw(L, "invalid arguments to method: LuaFramework.PanelManager.LoadPrefab");
@@ -223,43 +223,43 @@ public class LuaFramework_PanelManagerWrap
 		{
 			// Counts 2 to 5 map to progressively longer CreatePanel overloads; each extra argument
 			// must be present in order, so a parent cannot be given without a callback.
-			int num = LuaDLL.lua_gettop(L);
-			if (num == 2)
+			int count = LuaDLL.lua_gettop(L);
+			if (count == 2)
 			{
 				PanelManager panelManager = (PanelManager)ToLua.CheckObject<PanelManager>(L, 1);
 				string type = ToLua.CheckString(L, 2);
 				panelManager.CreatePanel(type);
 				return 0;
 			}
-			if (num == 3)
+			if (count == 3)
 			{
-				PanelManager panelManager2 = (PanelManager)ToLua.CheckObject<PanelManager>(L, 1);
-				string type2 = ToLua.CheckString(L, 2);
+				PanelManager panelManager = (PanelManager)ToLua.CheckObject<PanelManager>(L, 1);
+				string type = ToLua.CheckString(L, 2);
 				// The callback is held as a LuaFunction reference rather than a delegate; it stays
 				// tied to the Lua state that made it.
 				LuaFunction func = ToLua.CheckLuaFunction(L, 3);
-				panelManager2.CreatePanel(type2, func);
+				panelManager.CreatePanel(type, func);
 				return 0;
 			}
-			if (num == 4)
+			if (count == 4)
 			{
-				PanelManager panelManager3 = (PanelManager)ToLua.CheckObject<PanelManager>(L, 1);
-				string type3 = ToLua.CheckString(L, 2);
-				LuaFunction func2 = ToLua.CheckLuaFunction(L, 3);
+				PanelManager panelManager = (PanelManager)ToLua.CheckObject<PanelManager>(L, 1);
+				string type = ToLua.CheckString(L, 2);
+				LuaFunction func = ToLua.CheckLuaFunction(L, 3);
 				UnityEngine.Transform parent = (UnityEngine.Transform)ToLua.CheckObject<UnityEngine.Transform>(L, 4);
-				panelManager3.CreatePanel(type3, func2, parent);
+				panelManager.CreatePanel(type, func, parent);
 				return 0;
 			}
-			if (num == 5)
+			if (count == 5)
 			{
-				PanelManager panelManager4 = (PanelManager)ToLua.CheckObject<PanelManager>(L, 1);
-				string type4 = ToLua.CheckString(L, 2);
-				LuaFunction func3 = ToLua.CheckLuaFunction(L, 3);
-				UnityEngine.Transform parent2 = (UnityEngine.Transform)ToLua.CheckObject<UnityEngine.Transform>(L, 4);
+				PanelManager panelManager = (PanelManager)ToLua.CheckObject<PanelManager>(L, 1);
+				string type = ToLua.CheckString(L, 2);
+				LuaFunction func = ToLua.CheckLuaFunction(L, 3);
+				UnityEngine.Transform parent = (UnityEngine.Transform)ToLua.CheckObject<UnityEngine.Transform>(L, 4);
 				// luaL_checkboolean rejects non-boolean values instead of using Lua truthiness, so
 				// nil or a number raises an error.
 				bool is_pass_to_lua = LuaDLL.luaL_checkboolean(L, 5);
-				panelManager4.CreatePanel(type4, func3, parent2, is_pass_to_lua);
+				panelManager.CreatePanel(type, func, parent, is_pass_to_lua);
 				return 0;
 			}
 			// Any other count, including 1 or more than 5, fails here rather than silently

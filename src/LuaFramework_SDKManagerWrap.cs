@@ -37,8 +37,8 @@ public class LuaFramework_SDKManagerWrap
 		try
 		{
 			ToLua.CheckArgsCount(L, 1);
-			SDKManager sDKManager = (SDKManager)ToLua.CheckObject<SDKManager>(L, 1);
-			string mode = sDKManager.GetMode();
+			SDKManager sdkManager = (SDKManager)ToLua.CheckObject<SDKManager>(L, 1);
+			string mode = sdkManager.GetMode();
 			LuaDLL.lua_pushstring(L, mode);
 			return 1;
 		}
@@ -54,9 +54,9 @@ public class LuaFramework_SDKManagerWrap
 		try
 		{
 			ToLua.CheckArgsCount(L, 2);
-			SDKManager sDKManager = (SDKManager)ToLua.CheckObject<SDKManager>(L, 1);
+			SDKManager sdkManager = (SDKManager)ToLua.CheckObject<SDKManager>(L, 1);
 			string value = ToLua.CheckString(L, 2);
-			sDKManager.LoginClick(value);
+			sdkManager.LoginClick(value);
 			return 0;
 		}
 		catch (Exception e)
@@ -71,9 +71,9 @@ public class LuaFramework_SDKManagerWrap
 		try
 		{
 			ToLua.CheckArgsCount(L, 2);
-			SDKManager sDKManager = (SDKManager)ToLua.CheckObject<SDKManager>(L, 1);
+			SDKManager sdkManager = (SDKManager)ToLua.CheckObject<SDKManager>(L, 1);
 			string type = ToLua.CheckString(L, 2);
-			sDKManager.SubmitInfoForPlatform(type);
+			sdkManager.SubmitInfoForPlatform(type);
 			return 0;
 		}
 		catch (Exception e)
@@ -88,11 +88,11 @@ public class LuaFramework_SDKManagerWrap
 		try
 		{
 			ToLua.CheckArgsCount(L, 2);
-			SDKManager sDKManager = (SDKManager)ToLua.CheckObject<SDKManager>(L, 1);
+			SDKManager sdkManager = (SDKManager)ToLua.CheckObject<SDKManager>(L, 1);
 			// The payment request is passed as one string, in JSON format per the parameter name;
 			// it is not parsed here.
 			string jsonStr = ToLua.CheckString(L, 2);
-			sDKManager.ReCharge(jsonStr);
+			sdkManager.ReCharge(jsonStr);
 			return 0;
 		}
 		catch (Exception e)
@@ -108,10 +108,10 @@ public class LuaFramework_SDKManagerWrap
 		{
 			// Address and port both arrive as strings, and the result is pushed back as a string.
 			ToLua.CheckArgsCount(L, 3);
-			SDKManager sDKManager = (SDKManager)ToLua.CheckObject<SDKManager>(L, 1);
+			SDKManager sdkManager = (SDKManager)ToLua.CheckObject<SDKManager>(L, 1);
 			string ip = ToLua.CheckString(L, 2);
 			string port = ToLua.CheckString(L, 3);
-			string value = sDKManager.GetIPV6ForPlatform(ip, port);
+			string value = sdkManager.GetIPV6ForPlatform(ip, port);
 			LuaDLL.lua_pushstring(L, value);
 			return 1;
 		}
@@ -127,8 +127,8 @@ public class LuaFramework_SDKManagerWrap
 		try
 		{
 			ToLua.CheckArgsCount(L, 1);
-			SDKManager sDKManager = (SDKManager)ToLua.CheckObject<SDKManager>(L, 1);
-			sDKManager.OnShareScreenShot();
+			SDKManager sdkManager = (SDKManager)ToLua.CheckObject<SDKManager>(L, 1);
+			sdkManager.OnShareScreenShot();
 			return 0;
 		}
 		catch (Exception e)
@@ -143,10 +143,10 @@ public class LuaFramework_SDKManagerWrap
 		try
 		{
 			ToLua.CheckArgsCount(L, 3);
-			SDKManager sDKManager = (SDKManager)ToLua.CheckObject<SDKManager>(L, 1);
-			string str = ToLua.CheckString(L, 2);
-			string str2 = ToLua.CheckString(L, 3);
-			sDKManager.ShareLink(str, str2);
+			SDKManager sdkManager = (SDKManager)ToLua.CheckObject<SDKManager>(L, 1);
+			string link = ToLua.CheckString(L, 2);
+			string quote = ToLua.CheckString(L, 3);
+			sdkManager.ShareLink(link, quote);
 			return 0;
 		}
 		catch (Exception e)
@@ -161,8 +161,8 @@ public class LuaFramework_SDKManagerWrap
 		try
 		{
 			ToLua.CheckArgsCount(L, 1);
-			SDKManager sDKManager = (SDKManager)ToLua.CheckObject<SDKManager>(L, 1);
-			sDKManager.SwitchAccount();
+			SDKManager sdkManager = (SDKManager)ToLua.CheckObject<SDKManager>(L, 1);
+			sdkManager.SwitchAccount();
 			return 0;
 		}
 		catch (Exception e)
@@ -202,8 +202,8 @@ public class LuaFramework_SDKManagerWrap
 			// ToObject performs no type check; a wrong receiver type fails at the cast and is
 			// reported through the catch below.
 			obj = ToLua.ToObject(L, 1);
-			SDKManager sDKManager = (SDKManager)obj;
-			string gameName = sDKManager.GameName;
+			SDKManager sdkManager = (SDKManager)obj;
+			string gameName = sdkManager.GameName;
 			LuaDLL.lua_pushstring(L, gameName);
 			return 1;
 		}
@@ -222,8 +222,8 @@ public class LuaFramework_SDKManagerWrap
 		try
 		{
 			obj = ToLua.ToObject(L, 1);
-			SDKManager sDKManager = (SDKManager)obj;
-			string value = sDKManager.userAccount;
+			SDKManager sdkManager = (SDKManager)obj;
+			string value = sdkManager.userAccount;
 			LuaDLL.lua_pushstring(L, value);
 			return 1;
 		}
@@ -240,10 +240,10 @@ public class LuaFramework_SDKManagerWrap
 		try
 		{
 			obj = ToLua.ToObject(L, 1);
-			SDKManager sDKManager = (SDKManager)obj;
+			SDKManager sdkManager = (SDKManager)obj;
 			// Setters require a string; passing nil to clear the value raises a Lua error instead.
 			string gameName = ToLua.CheckString(L, 2);
-			sDKManager.GameName = gameName;
+			sdkManager.GameName = gameName;
 			return 0;
 		}
 		catch (Exception e)
@@ -259,9 +259,9 @@ public class LuaFramework_SDKManagerWrap
 		try
 		{
 			obj = ToLua.ToObject(L, 1);
-			SDKManager sDKManager = (SDKManager)obj;
+			SDKManager sdkManager = (SDKManager)obj;
 			string userAccount = ToLua.CheckString(L, 2);
-			sDKManager.userAccount = userAccount;
+			sdkManager.userAccount = userAccount;
 			return 0;
 		}
 		catch (Exception e)
