@@ -24,10 +24,10 @@ public class DownLoadFileHttps {
     private Coroutine _loader;
     private readonly string _timerKey = "HttPTimer" + System.Guid.NewGuid();
 
-    public DownLoadFileHttps(string _url,  string _fileName,LoadHttpsOverCallback callBack_, float timeOut_ = 0, bool isLoadNextAuto_ = true) {
-        this._url = _url;
+    public DownLoadFileHttps(string url_,  string fileName_,LoadHttpsOverCallback callBack_, float timeOut_ = 0, bool isLoadNextAuto_ = true) {
+        this._url = url_;
         this._timeOut = timeOut_;
-        this._fileName = _fileName;
+        this._fileName = fileName_;
         this._loadCallBack = callBack_;
         this._isLoadNextAuto = isLoadNextAuto_;
     }

@@ -37,8 +37,7 @@ public class GetLocalUtil {
 
     //读取本地version 文件
     public static void readLocalVersionFile(string path_) {
-        string buaXml = null;
-        buaXml = GetLocalUtil.getInlayData(path_);
-        MyDebug.Log("p_inlay_data===>" + buaXml);
+        string inlayData = GetLocalUtil.getInlayData(path_);
+        MyDebug.Log("p_inlay_data===>" + inlayData);
     }
 }

@@ -22,7 +22,7 @@ public class IphoneSDK : PlatFormSDK {
     public static extern void AppZhF(string payInfo);//充值接口  
 
     [DllImport("__Internal")]
-    public static extern void SharePicLink(string _link, string _prote); //分享接口
+    public static extern void SharePicLink(string _link, string _quote); //分享接口
 
     [ DllImport("__Internal")]
     public static extern void SubmitRoleData(string roleInfo);//提交角色数据 

@@ -139,8 +139,8 @@ namespace LuaFramework
             {
                 return null;
             }
-            SpriteGraphic imageText = go.AddComponent<SpriteGraphic>();
-            return imageText;
+            SpriteGraphic spriteGraphic = go.AddComponent<SpriteGraphic>();
+            return spriteGraphic;
         }
 
         /// <summary>
